@@ -22,7 +22,8 @@ public static class Program
 			switch (words[0])
 			{
 			case "press":
-				Engine.SendToAll(szRest);
+				if (!Scenes.Press(szRest))
+					Console.WriteLine("(no button " + szRest + " on the screen)");
 				Engine.Frame();
 				break;
 			case "key":

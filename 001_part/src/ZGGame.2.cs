@@ -7,7 +7,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// headshot-without-influence totals are lifetime counts; the others are best results in a
 	/// single run.
 	/// </summary>
-	public  override  void CheckAchievements()
+	public  virtual  void CheckAchievements()
 	{
 		if (!Boo.Lang.Runtime.RuntimeServices.ToBool(m_PlayerInfo.m_completedAchievements[ZGAchievement.TotalHeadShots1]) && m_PlayerInfo.m_iTotalHeadshots >= ZGAchievement.TotalHeadShots1Count)
 		{
@@ -148,7 +148,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// six listed here. The list is returned itself, not a copy, so changes made by callers are
 	/// kept in the player info.
 	/// </summary>
-	public  override  UnityScript.Lang.Array GetLocalScores(int iMode)
+	public  virtual  UnityScript.Lang.Array GetLocalScores(int iMode)
 	{
 		UnityScript.Lang.Array aScores = null;
 		if (ZGGame.Mode_HeadShots == iMode)
@@ -193,7 +193,7 @@ public partial class ZGGame : DTMonoBehaviour
 		return aScores;
 	}
 
-	public  override  void PostLocalScore()
+	public  virtual  void PostLocalScore()
 	{
 		// A run with no kills is not recorded. Otherwise the count is added to this mode's list,
 		// which is sorted ascending and then reversed so the best score comes first.
@@ -212,7 +212,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Stores the hint so OnHintOK can start the matching mode. An unknown hint leaves the title
 	/// and text null and still switches to the hint state.
 	/// </summary>
-	public  override  void ShowHint(int iHint)
+	public  virtual  void ShowHint(int iHint)
 	{
 		m_iHint = iHint;
 		System.String szTitle = null;
@@ -281,7 +281,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Confirming a hint starts the mode it describes, so each hint value must have a matching
 	/// branch here.
 	/// </summary>
-	public  override  void OnHintOK()
+	public  virtual  void OnHintOK()
 	{
 		PunchButton(m_SheetHint.transform.Find("ButtonOk").gameObject);
 		if (ZGGame.Hint_Progression == m_iHint)
@@ -332,7 +332,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public  override  void OnRateIgnore()
+	public  virtual  void OnRateIgnore()
 	{
 		StartCoroutine_Auto(HideSheet());
 	}
@@ -341,7 +341,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// The store page opened depends on the build flags, which are checked in this order. Google
 	/// Play is the fallback when no flag is set.
 	/// </summary>
-	public  override  void OnRateRate()
+	public  virtual  void OnRateRate()
 	{
 		StartCoroutine_Auto(HideSheet());
 		if (IsQuatanexVersion)
@@ -368,7 +368,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public  override  void ShowConfirmation(int iConfirmation)
+	public  virtual  void ShowConfirmation(int iConfirmation)
 	{
 		m_iConfirmation = iConfirmation;
 		System.String szMessage = null;
@@ -383,7 +383,7 @@ public partial class ZGGame : DTMonoBehaviour
 		SetState(ZGGame.State_Confirmation);
 	}
 
-	public  override  void OnConfirmationYes()
+	public  virtual  void OnConfirmationYes()
 	{
 		PunchButton(m_SheetConfirmation.transform.Find("ButtonYes").gameObject);
 		// "Yes" continues at the current level, so the player info is left as it is.
@@ -393,7 +393,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public  override  void OnConfirmationNo()
+	public  virtual  void OnConfirmationNo()
 	{
 		PunchButton(m_SheetConfirmation.transform.Find("ButtonNo").gameObject);
 		// "No" is the restart choice: the level, the ending flag and the previous spawn parameters
@@ -407,7 +407,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public  override  void OnConfirmationBack()
+	public  virtual  void OnConfirmationBack()
 	{
 		PunchButton(m_SheetConfirmation.transform.Find("ButtonBack").gameObject);
 		HideConfirmation();
@@ -416,19 +416,19 @@ public partial class ZGGame : DTMonoBehaviour
 	/// <summary>
 	/// Returns to the state that was active before the confirmation was shown.
 	/// </summary>
-	public  override  void HideConfirmation()
+	public  virtual  void HideConfirmation()
 	{
 		SetState(m_iPreviousState);
 	}
 
-	public  override  void SetAimZoom(bool bAim)
+	public  virtual  void SetAimZoom(bool bAim)
 	{
 		// Tweens from the current field of view rather than a fixed start, so a zoom that reverses
 		// partway through does not jump. Each frame is applied through OnFOVUpdate.
 		iTween.ValueTo(gameObject, iTween.Hash(new System.Object[]{"from", m_Camera.fieldOfView, "to", !bAim ? m_fBaseFOV : m_fAimFOV, "time", 0.5f, "onupdate", "OnFOVUpdate", "easetype", iTween.EaseType.easeInOutQuad}));
 	}
 
-	public  override  void UpdateAimingValues(bool bForce)
+	public  virtual  void UpdateAimingValues(bool bForce)
 	{
 		if (bForce)
 		{
@@ -462,7 +462,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_fAimY = ((float)(UnityEngine.Mathf.Clamp(((float)((m_vAimPos.y-m_vPressPos.y)/fMaxAimingY)), ((float)(-1)), ((float)(1)))));
 	}
 
-	public  override  void UpdateCrosshair()
+	public  virtual  void UpdateCrosshair()
 	{
 		if (m_bIsTouch)
 		{
@@ -493,7 +493,7 @@ public partial class ZGGame : DTMonoBehaviour
 		}
 	}
 
-	public  override  bool IsGameModeUnlocked(int iMode)
+	public  virtual  bool IsGameModeUnlocked(int iMode)
 	{
 		// The stored progression level is 0-based, so one is added before comparing against the
 		// unlock thresholds.
@@ -509,7 +509,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// This sets the alignment on the shared screen-placement object, so the alignment used by the
 	/// last call stays set on it afterwards.
 	/// </summary>
-	public  override  UnityEngine.Vector3 GetScreenPos(int x, int y, float z, EZScreenPlacement.HORIZONTAL_ALIGN h, EZScreenPlacement.VERTICAL_ALIGN v)
+	public  virtual  UnityEngine.Vector3 GetScreenPos(int x, int y, float z, EZScreenPlacement.HORIZONTAL_ALIGN h, EZScreenPlacement.VERTICAL_ALIGN v)
 	{
 		m_ScreenPlacement.relativeTo.horizontal = ((EZScreenPlacement.HORIZONTAL_ALIGN)(h));
 		m_ScreenPlacement.relativeTo.vertical = ((EZScreenPlacement.VERTICAL_ALIGN)(v));
@@ -520,7 +520,7 @@ public partial class ZGGame : DTMonoBehaviour
 		return v2;
 	}
 
-	public  override  System.Collections.IEnumerator ShowTutorial(int iTutorial)
+	public  virtual  System.Collections.IEnumerator ShowTutorial(int iTutorial)
 	{
 		// Stops the pulse on the label that is already showing and waits briefly, so the old tween
 		// is gone before the frame is changed and a new pulse starts.
@@ -543,7 +543,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// completion callback calls this method again, so the pulse loops until iTween.Stop is called
 	/// on the label.
 	/// </summary>
-	public  override  void DoTutorialScalePulse()
+	public  virtual  void DoTutorialScalePulse()
 	{
 		float fScale = ((float)(0.4f));
 		UnityEngine.Vector3 v3 = ((UnityEngine.Vector3)(((UnityEngine.Component)m_TutorialLabel).transform.localScale));
@@ -560,7 +560,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// This loops through its own completion callback, like the tutorial pulse. While hidden, both
 	/// the alpha and the fade start are 0, so the loop keeps running but nothing is visible.
 	/// </summary>
-	public  override  void DoInfluenceIndicatorPulse()
+	public  virtual  void DoInfluenceIndicatorPulse()
 	{
 		UnityEngine.Vector3 vScale = m_InfluenceIndicator.localScale;
 		vScale.z = 1;
@@ -575,16 +575,16 @@ public partial class ZGGame : DTMonoBehaviour
 		iTween.FadeFrom(((UnityEngine.Component)m_InfluenceIndicator).gameObject, iTween.Hash(new System.Object[]{"alpha", !m_bInfluenceIndicatorVisible ? 0 : 0.5f, "time", 0.1f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoInfluenceIndicatorPulse"}));
 	}
 
-	public  override  void AddDebug(System.String szDebug)
+	public  virtual  void AddDebug(System.String szDebug)
 	{
 		m_Debug.Text = m_Debug.Text + (szDebug + "\n");
 	}
 
-	public  override  void OnResultNamePressed()
+	public  virtual  void OnResultNamePressed()
 	{
 	}
 
-	public override  void OnSwitchWeapon()
+	public virtual  void OnSwitchWeapon()
 	{
 		// Switching is ignored while the grenade is equipped. Otherwise the switch only alternates
 		// between rifle and bow.
@@ -599,7 +599,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// The holster and draw are split by a one-second wait, and the game stays in the switch state
 	/// until aiming is set again at the end.
 	/// </summary>
-	public override  System.Collections.IEnumerator DoSwitchWeapon()
+	public virtual  System.Collections.IEnumerator DoSwitchWeapon()
 	{
 		PlaySFXSound(m_MessageBoxSound);
 		SetState(ZGGame.State_SwitchWeapon);

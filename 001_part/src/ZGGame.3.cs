@@ -7,8 +7,35 @@ public partial class ZGGame : DTMonoBehaviour
 {
 	internal sealed partial class ar : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
+		internal ZGGame es;
+
+		public ar(ZGGame self_)
+		{
+			es = self_;
+		}
+
+		public override IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new at(es);
+		}
+
 		internal sealed partial class at : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
+			internal AudioClip et;
+
+			internal string eu;
+
+			internal float ev;
+
+			internal Color ew;
+
+			internal ZGGame ex;
+
+			public at(ZGGame self_)
+			{
+				ex = self_;
+			}
+
 			/// <summary>
 			/// Resumes the post-shot sequence from the state saved by the last Yield; any unknown
 			/// state, including the first call, starts at Begin.
@@ -202,91 +229,6 @@ public partial class ZGGame : DTMonoBehaviour
 			{
 				YieldDefault(1);
 				return false;
-			}
-		}
-	}
-
-	[Serializable]
-	internal sealed partial class au : Boo.Lang.GenericGenerator<WaitForSeconds>
-	{
-		internal ZGGame ey;
-
-		public au(ZGGame self_)
-		{
-			ey = self_;
-		}
-
-		public override IEnumerator<WaitForSeconds> GetEnumerator()
-		{
-			return new av(ey);
-		}
-
-		[Serializable]
-		internal sealed partial class av : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
-		{
-			internal int ez;
-
-			internal Collision fa;
-
-			internal Collision fb;
-
-			internal bool fc;
-
-			internal GameObject fd;
-
-			internal int fe;
-
-			internal float ff;
-
-			internal float fg;
-
-			internal GameObject fh;
-
-			internal GameObject fi;
-
-			internal GameObject fj;
-
-			internal GameObject fk;
-
-			internal GameObject fl;
-
-			internal GameObject fm;
-
-			internal GameObject fn;
-
-			internal GameObject fo;
-
-			internal GameObject fp;
-
-			internal GameObject fq;
-
-			internal GameObject fr;
-
-			internal GameObject fs;
-
-			internal GameObject ft;
-
-			internal GameObject fu;
-
-			internal GameObject fv;
-
-			internal GameObject fw;
-
-			internal Vector3 fx;
-
-			internal int fy;
-
-			internal string fz;
-
-			internal bool ga;
-
-			internal int gb;
-
-			internal ZGGame gc;
-
-			public av(ZGGame self_)
-			{
-				gc = self_;
 			}
 		}
 	}

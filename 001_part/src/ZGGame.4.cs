@@ -5,7 +5,33 @@ using Boo.Lang;
 
 public partial class ZGGame : DTMonoBehaviour {
 	internal sealed partial class bc : GenericGenerator<WaitForSeconds> {
+		internal ZGGame hb;
+
+		public bc(ZGGame self_)
+		{
+			hb = self_;
+		}
+
+		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new bd(hb);
+		}
+
 		internal sealed partial class bd : GenericGeneratorEnumerator<WaitForSeconds> {
+			internal int hc;
+			internal float hd, he, hf, hg, hh, hi, hj;
+			internal bool hk, hl, hm, hn;
+			internal float ho, hp, hq;
+			internal iTween.EaseType hr;
+			internal float hs;
+			internal Vector3 ht;
+			internal ZGGame hu;
+
+			public bd(ZGGame self_)
+			{
+				hu = self_;
+			}
+
 			public override bool MoveNext()
 			{
 				if (_state == 0)
@@ -740,16 +766,6 @@ public partial class ZGGame : DTMonoBehaviour {
 				}
 				return false;
 			}
-		}
-	}
-	[Serializable()]
-	internal sealed partial class bm : GenericGenerator<WaitForSeconds>
-	{
-		internal ZGGame ii;
-
-		public bm(ZGGame self_)
-		{
-			ii = self_;
 		}
 	}
 }

@@ -1,9 +1,226 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-	public override
+	// Modes index m_GameplayParams, so they run from 0 to 6.
+	public static int Mode_Progression = 0;
+	public static int Mode_LimitedAmmo = 1;
+	public static int Mode_BodyParts = 2;
+	public static int Mode_Influence = 3;
+	public static int Mode_Hardcore = 4;
+	public static int Mode_HeadShots = 5;
+	public static int Mode_Grenade = 6;
+
+	// The states before State_Searching each show a sheet, in this order.
+	public static int State_MainMenu = 0;
+	public static int State_Hint = 1;
+	public static int State_Confirmation = 2;
+	public static int State_InGameMenu = 3;
+	public static int State_Results = 4;
+	public static int State_Achievements = 5;
+	public static int State_Highscores = 6;
+	public static int State_Rate = 7;
+	public static int State_Searching = 8;
+	public static int State_Aiming = 9;
+	public static int State_SwitchWeapon = 10;
+
+	public static int Hint_Progression = 0;
+	public static int Hint_LimitedAmmo = 1;
+	public static int Hint_BodyParts = 2;
+	public static int Hint_Influence = 3;
+	public static int Hint_Hardcore = 4;
+	public static int Hint_Headshots = 5;
+	public static int Hint_Grenade = 6;
+
+	public static int Confirmation_NewProgression = 0;
+
+	public static int NbProgressionLevels = 100;
+	public static int NbInfluenceLevels = 10;
+	public static int LimitedAmmoModeBullets = 10;
+	public static int BulletsPerKill = 2;
+	public static int BulletsPerKillPlus = 3;
+	public static int BodyPartsModeBullets = 3;
+	public static int InfluenceModeBullets = 3;
+	public static int HardcoreModeBullets = 3;
+	public static int GrenadeModeGrenades = 5;
+	public static int GrenadesPerKill = 1;
+	public static int GrenadesPerKillPlus = 2;
+	public static float ZombiePosY = 0;
+	public static string[] BodyPartNames = { "Torso", "LeftArm", "RightArm", "LeftLeg", "RightLeg" };
+
+	public bool IsQuatanexVersion;
+	public bool IsSuperZombieHunterVersion;
+	public bool IsAmazonVersion;
+	public bool m_bIsTouch;
+
+	public Camera m_Camera;
+	public Camera m_CameraBG;
+	public Camera m_Camera2D;
+	public Transform m_Player;
+	public EZScreenPlacement m_ScreenPlacement;
+	public HSController m_HSController;
+
+	public GameObject m_SheetMainMenu;
+	public GameObject m_SheetHint;
+	public GameObject m_SheetConfirmation;
+	public GameObject m_SheetInGameMenu;
+	public GameObject m_SheetResults;
+	public GameObject m_SheetAchievements;
+	public GameObject m_SheetHighscores;
+	public GameObject m_SheetRate;
+	public GameObject m_BlackScreen;
+	public GameObject m_LoadingLabel;
+	public GameObject m_ButtonMenu;
+	public GameObject m_ButtonSwitchWeapon;
+	public GameObject m_WeaponIndicator;
+	public GameObject m_Crosshair;
+	public SpriteText m_DistanceLabel;
+	public SpriteText m_DistanceText;
+	public SpriteText m_WindLabel;
+	public SpriteText m_WindText;
+	public SpriteText m_ZombiesText;
+	public SpriteText m_AmmoText;
+	public SpriteText m_MessageBox;
+	public SpriteText m_Debug;
+	public Transform m_WindIndicator;
+	public Transform m_InfluenceIndicator;
+	public Transform m_TutorialLabel;
+
+	public ZGWeapon m_Rifle;
+	public ZGWeapon m_Bow;
+	public ZGWeapon m_Grenade;
+	public GameObject[] m_ZombiePrefabs;
+	public ZGGameplayParams[] m_GameplayParams;
+	public ZGGameplayParams[] m_GameplayParamsBow;
+	public ZGGameplayParams m_GameplayParamsGrenade;
+
+	public AudioSource m_MusicSoundSource;
+	public AudioSource m_SFXSoundSource;
+	public AudioSource m_VoiceSoundSource;
+	public AudioSource m_WindSound;
+	public AudioClip m_CamMoveSound;
+	public AudioClip m_WindIndicatorSound;
+	public AudioClip m_MessageBoxSound;
+	public AudioClip m_ErrorSound;
+	public AudioClip[] m_PaperSounds;
+	public AudioClip[] m_WritingSounds;
+	public AudioClip[] m_MaleZombieMoanSounds;
+	public AudioClip[] m_FemaleZombieMoanSounds;
+	public AudioClip[] m_NewZombieVoices;
+	public AudioClip[] m_SearchVoices;
+	public AudioClip[] m_HitVoices;
+	public AudioClip[] m_MissVoices;
+	public AudioClip[] m_GrenadeHitVoices;
+	public AudioClip[] m_GrenadeMissVoices;
+	public AudioClip[] m_BodyPartsHitVoices;
+	public AudioClip[] m_BodyPartsMissVoices;
+	public AudioClip[] m_DoneVoices;
+	public AudioClip[] m_RetryVoices;
+
+	public float m_fBaseFOV = 45;
+	public float m_fAimFOV = 20;
+	public float m_fClosestZoomFOV = 10;
+	public float m_fFarthestZoomFOV = 2;
+	public float m_fInchRatio = 1;
+	public float m_fScreenRatioV = 1;
+	public float m_fMaxAimingX = 100;
+	public float m_fMaxAimingY = 100;
+	public float m_fMaxTouchAimingX = 100;
+	public float m_fMaxTouchAimingY = 100;
+	public float m_fRulerBarHRange = 1;
+	public float m_fRulerBarYRange = 1;
+	public float m_fDistancePosX;
+	public float m_fDistanceLabelPosY;
+	public float m_fDistanceValuePosY;
+	public float m_fDistanceValueOffsetY;
+	public float m_fWindPosX;
+	public float m_fWindLabelPosY;
+	public float m_fWindValuePosY;
+	public float m_fWindIndicatorPosY;
+	public float m_fWindLabelOffsetY;
+	public float m_fWindValueOffsetY;
+	public float m_fWindIndicatorOffsetY;
+
+	public ZGPlayerInfo m_PlayerInfo;
+	public int m_iState = -1;
+	public int m_iPreviousState = -1;
+	public int m_iMode;
+	public int m_iHint;
+	public int m_iConfirmation;
+	public int m_iTutorial = -1;
+	public int m_iZombies;
+	public int m_iAmmo;
+	public int m_iHighscoreMode;
+	public int m_iInfluenceLevel;
+	public int m_iTargetBodyPart;
+	public GameObject m_Sheet;
+	public ZGWeapon m_Weapon;
+	public ZGWeapon m_PreGrenadeWeapon;
+	public GameObject m_Zombie;
+	public GameObject m_LastZombie;
+	public DTHat m_ZombiePrefabsHat;
+	public DTHat m_Targets;
+	Queue<string> m_Messages = new Queue<string>();
+	Vector3[] m_vHudPositions;
+
+	// Copied from the mode's gameplay params by SetGameplayParams.
+	public float m_fMinSpawnDistance;
+	public float m_fMaxSpawnDistance;
+	public float m_fMinWindStrength;
+	public float m_fMaxWindStrength;
+	public float m_fMinVaryingWindAngleSpeed;
+	public float m_fMaxVaryingWindAngleSpeed;
+	public float m_fMinVaryingWindStrengthSpeed;
+	public float m_fMaxVaryingWindStrengthSpeed;
+
+	public float m_fSpawnAngle;
+	public float m_fSpawnDistance;
+	public float m_fWindStrength;
+	public float m_fWindAngle;
+	public float m_fLastWindAngle;
+	public float m_fVaryingWindAngleSpeed;
+	public float m_fVaryingWindAngleValue;
+	public float m_fVaryingWindStrengthSpeed;
+	public float m_fVaryingWindStrengthValue;
+	public Vector3 m_vWind;
+	public Vector3 m_vCameraPos;
+	public Vector3 m_vPressPos;
+	public Vector3 m_vNewPos;
+	public Vector3 m_vAimPos;
+	public float m_fAimX;
+	public float m_fAimY;
+	public bool m_bDoCameraNoise;
+	public float m_fCamNoiseValue;
+	public float m_fCamNoiseStrength;
+	public Quaternion m_qBaseCamRot;
+
+	public bool m_bFirstZombie = true;
+	public bool m_bFirstGameModeZombie;
+	public bool m_bFirstBodyPartsHit;
+	public bool m_bForceSearchVoice;
+	public bool m_bForceMissVoice;
+	public bool m_bZombieHit;
+	public bool m_bZombieKilled;
+	public bool m_iMissedAShot;
+	public bool m_bHitLeftArm;
+	public bool m_bHitRightArm;
+	public bool m_bHitLeftLeg;
+	public bool m_bHitRightLeg;
+	public bool m_bHitTorso;
+	public bool m_bInfluenceIndicatorVisible;
+	public bool m_bWasLimitedAmmoUnlocked;
+	public bool m_bWasBodyPartsUnlocked;
+	public bool m_bWasInfluenceUnlocked;
+	public bool m_bWasHardcoreUnlocked;
+	public bool m_bWasHeadshotsUnlocked;
+	public bool m_bWasGrenadeUnlocked;
+	public bool m_bScorePosted;
+	public bool m_bHighscoreModeLocal = true;
+	public bool m_bDirectOnlineScore;
+
+	public virtual
 	IEnumerator StartSearchZombie()
 	{
 		ShowHud(false);
@@ -364,7 +581,7 @@ public partial class ZGGame : DTMonoBehaviour
 	/// Callback for iTween ValueTo; the background camera is kept at the same FOV as the main one.
 	/// </summary>
 	public
-	override
+	virtual
 	void OnFOVUpdate(float fFOV)
 	{
 		m_Camera.fieldOfView = fFOV;
@@ -372,21 +589,21 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 	
 	public
-	override
+	virtual
 	void OnDistanceUpdate(float fDistance)
 	{
 		m_DistanceText.Text = Mathf.RoundToInt(fDistance) + "m";
 	}
 	
 	public
-	override
+	virtual
 	void OnWindStrengthUpdate(float fWind)
 	{
 		m_WindText.Text = Mathf.RoundToInt(fWind) + "km";
 	}
 	
 	public
-	override
+	virtual
 	void OnWindAngleUpdate(float fAngle)
 	{
 		foreach (Transform tIndicator in m_WindIndicator)
@@ -399,7 +616,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void DoCameraNoise(bool bDo)
 	{
 		// Capture the base rotation when noise starts so the shake is relative to where the camera
@@ -415,7 +632,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void PunchCameraPosition(bool bFireShot)
 	{
 		// A shot punches straight back along Z; anything else punches diagonally with a random
@@ -429,7 +646,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void PunchCameraPositionExplosion()
 	{
 		Vector3 punchDir = RotateFromViewAngle(new Vector3(Random.value <= 0.5f ? 5 : -5, Random.value <= 0.5f ? 5 : -5, 0));
@@ -441,7 +658,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	Vector3 RotateFromViewAngle(Vector3 vDir)
 	{
 		// Rotates a local direction by the spawn angle so punches follow the view toward the
@@ -452,7 +669,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void ShowSheet()
 	{
 		m_Sheet.SetActiveRecursively(true);
@@ -468,28 +685,28 @@ public partial class ZGGame : DTMonoBehaviour
 	}	
 
 	public
-	override
+	virtual
 	void PlayPaperSound()
 	{
 		m_SFXSoundSource.PlayOneShot(m_PaperSounds[Maths.RandomInt(m_PaperSounds.Length)]);
 	}
 
 	public
-	override
+	virtual
 	void PlayWritingSound()
 	{
 		m_SFXSoundSource.PlayOneShot(m_WritingSounds[Maths.RandomInt(m_WritingSounds.Length)]);
 	}
 
 	public
-	override
+	virtual
 	void OnMenu()
 	{
 		StartCoroutine(GoToInGameMenu());
 	}
 
 	public
-	override
+	virtual
 	IEnumerator GoToInGameMenu()
 	{
 		StartCoroutine(ShowTutorial(-1));
@@ -509,7 +726,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnResultsMenuRetry()
 	{
 		PlayVoiceSound(m_RetryVoices);
@@ -518,7 +735,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnResultsMenuAbort()
 	{
 		PlayVoiceSound(m_DoneVoices);
@@ -531,7 +748,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	IEnumerator StopWind()
 	{
 		iTween.AudioTo(m_WindSound.gameObject, iTween.Hash("volume", 0.0f, "time", 0.2f, "easetype", iTween.EaseType.linear));
@@ -542,7 +759,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnResultsMenuAchievements()
 	{
 		StartCoroutine(SetState(State_Achievements, true));
@@ -550,7 +767,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnResultsMenuHighscores()
 	{
 		StartCoroutine(SetState(State_Highscores, true));
@@ -558,7 +775,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnResultsMenuPostScore()
 	{
 		// Check for invalid name
@@ -573,7 +790,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	IEnumerator PostScore()
 	{	
 		// Show a message and disable the fields
@@ -641,7 +858,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnResume()
 	{
 		StartCoroutine(HideSheet());
@@ -649,7 +866,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnAbort()
 	{
 		PlayVoiceSound(m_DoneVoices);
@@ -661,7 +878,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnInGameMenuAchievements()
 	{
 		StartCoroutine(SetState(State_Achievements, true));
@@ -669,7 +886,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnInGameMenuHighscores()
 	{
 		StartCoroutine(SetState(State_Highscores, true));
@@ -677,7 +894,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnInGameMenuMusic()
 	{
 		PunchButton(m_SheetInGameMenu.transform.Find("ButtonMusic").gameObject);
@@ -689,7 +906,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnInGameMenuSounds()
 	{
 		PunchButton(m_SheetInGameMenu.transform.Find("ButtonSounds").gameObject);
@@ -701,7 +918,7 @@ public partial class ZGGame : DTMonoBehaviour
 	}
 
 	public
-	override
+	virtual
 	void OnInGameMenuVoices()
 	{
 		PunchButton(m_SheetInGameMenu.transform.Find("ButtonVoices").gameObject);
@@ -710,5 +927,370 @@ public partial class ZGGame : DTMonoBehaviour
 		
 		PlayWritingSound();
 		UpdateInGameMenuOptions();
+	}
+
+	public virtual void Start()
+	{
+		ZGAchievement.Init();
+		m_PlayerInfo = ZGPlayerInfo.Load();
+		m_ZombiePrefabsHat = new DTHat(m_ZombiePrefabs.Length);
+		m_Targets = new DTHat(BodyPartNames.Length);
+		m_vCameraPos = m_Camera.transform.position;
+		m_vHudPositions = new Vector3[] { m_ButtonMenu.transform.position, m_ButtonSwitchWeapon.transform.position, m_WeaponIndicator.transform.position };
+
+		ShowHud(false);
+		UpdateInGameMenuOptions();
+		DoInfluenceIndicatorPulse();
+		SetState(State_MainMenu);
+	}
+
+	public virtual void Update()
+	{
+		// The shake grows over a second and wanders with Perlin noise around the rotation the
+		// camera had when it started.
+		if (m_bDoCameraNoise == true)
+		{
+			m_fCamNoiseStrength = Mathf.Min(m_fCamNoiseStrength + Time.deltaTime, 1);
+			m_fCamNoiseValue += Time.deltaTime * 2;
+			m_Camera.transform.rotation = m_qBaseCamRot * Quaternion.Euler((Mathf.PerlinNoise(m_fCamNoiseValue, 0) - 0.5f) * m_fCamNoiseStrength, (Mathf.PerlinNoise(0, m_fCamNoiseValue) - 0.5f) * m_fCamNoiseStrength, 0);
+		}
+	}
+
+	public virtual void OnMainMenuProgression() { OnMainMenuMode(Mode_Progression, Hint_Progression); }
+	public virtual void OnMainMenuLimitedAmmo() { OnMainMenuMode(Mode_LimitedAmmo, Hint_LimitedAmmo); }
+	public virtual void OnMainMenuBodyParts() { OnMainMenuMode(Mode_BodyParts, Hint_BodyParts); }
+	public virtual void OnMainMenuInfluence() { OnMainMenuMode(Mode_Influence, Hint_Influence); }
+	public virtual void OnMainMenuHardcore() { OnMainMenuMode(Mode_Hardcore, Hint_Hardcore); }
+	public virtual void OnMainMenuHeadShots() { OnMainMenuMode(Mode_HeadShots, Hint_Headshots); }
+	public virtual void OnMainMenuGrenade() { OnMainMenuMode(Mode_Grenade, Hint_Grenade); }
+
+	/// <summary>
+	/// Progression is always open; a locked mode only answers with the error sound.
+	/// </summary>
+	public virtual void OnMainMenuMode(int iMode, int iHint)
+	{
+		if (iMode != Mode_Progression && IsGameModeUnlocked(iMode) == false)
+		{
+			PlaySFXSound(m_ErrorSound);
+			return;
+		}
+		ShowHint(iHint);
+	}
+
+	public virtual void OnMainMenuWatchEnding()
+	{
+		StartCoroutine(new bk(this).GetEnumerator());
+	}
+
+	public virtual void OnProgression()
+	{
+		if (m_PlayerInfo.m_iProgressionLevel > 0)
+			ShowConfirmation(Confirmation_NewProgression);
+		else
+			StartProgressionMode();
+	}
+
+	public virtual void StartProgressionMode() { StartMode(Mode_Progression); }
+	public virtual void OnLimitedAmmo() { StartMode(Mode_LimitedAmmo); }
+	public virtual void OnBodyParts() { StartMode(Mode_BodyParts); }
+	public virtual void OnInfluence() { StartMode(Mode_Influence); }
+	public virtual void OnHardcore() { StartMode(Mode_Hardcore); }
+	public virtual void OnHeadShots() { StartMode(Mode_HeadShots); }
+	public virtual void OnGrenade() { StartMode(Mode_Grenade); }
+
+	/// <summary>
+	/// A run of a mode: its weapon, its ranges and fresh counters, then the first search. The
+	/// ammo counts bullets, grenades or the misses still allowed, as the mode's hint says.
+	/// </summary>
+	public virtual void StartMode(int iMode)
+	{
+		m_iMode = iMode;
+		SetWeapon(iMode == Mode_Grenade ? m_Grenade : m_Weapon == m_Bow ? m_Bow : m_Rifle);
+		SetGameplayParams(m_Weapon == m_Grenade ? m_GameplayParamsGrenade : m_Weapon == m_Bow ? m_GameplayParamsBow[iMode] : m_GameplayParams[iMode]);
+		UpdateWeaponIndicator();
+
+		m_iZombies = 0;
+		m_iAmmo = new int[] { 0, LimitedAmmoModeBullets, BodyPartsModeBullets, InfluenceModeBullets, HardcoreModeBullets, 0, GrenadeModeGrenades }[iMode];
+		m_iInfluenceLevel = 0;
+		m_bFirstGameModeZombie = true;
+		m_bFirstBodyPartsHit = true;
+		m_bForceSearchVoice = true;
+
+		// Hurricane's wind blows for the whole run; leaving the run fades it out.
+		if (iMode == Mode_Influence)
+		{
+			m_WindSound.volume = 1;
+			m_WindSound.Play();
+		}
+
+		if (m_Sheet.active == true)
+			StartCoroutine(HideSheet());
+		SetState(State_Searching);
+	}
+
+	public virtual void SetGameplayParams(ZGGameplayParams gameplayParams)
+	{
+		m_fMinSpawnDistance = gameplayParams.m_fMinSpawnDistance;
+		m_fMaxSpawnDistance = gameplayParams.m_fMaxSpawnDistance;
+		m_fMinWindStrength = gameplayParams.m_fMinWindStrength;
+		m_fMaxWindStrength = gameplayParams.m_fMaxWindStrength;
+		m_fMinVaryingWindAngleSpeed = gameplayParams.m_fMinVaryingWindAngleSpeed;
+		m_fMaxVaryingWindAngleSpeed = gameplayParams.m_fMaxVaryingWindAngleSpeed;
+		m_fMinVaryingWindStrengthSpeed = gameplayParams.m_fMinVaryingWindStrengthSpeed;
+		m_fMaxVaryingWindStrengthSpeed = gameplayParams.m_fMaxVaryingWindStrengthSpeed;
+	}
+
+	/// <summary>
+	/// Searching starts the search for a zombie; each state before it shows its sheet in place of
+	/// the one shown.
+	/// </summary>
+	public virtual void SetState(int iState)
+	{
+		m_iPreviousState = m_iState;
+		m_iState = iState;
+
+		if (iState == State_Searching)
+			StartCoroutine(StartSearchZombie());
+		if (iState >= State_Searching)
+			return;
+
+		if (m_Sheet != null)
+			m_Sheet.SetActiveRecursively(false);
+		m_Sheet = new GameObject[] { m_SheetMainMenu, m_SheetHint, m_SheetConfirmation, m_SheetInGameMenu, m_SheetResults, m_SheetAchievements, m_SheetHighscores, m_SheetRate }[iState];
+
+		if (iState == State_Achievements)
+		{
+			var szList = "";
+			for (var i = 0; i < ZGAchievement.Max; i++)
+				szList += (Boo.Lang.Runtime.RuntimeServices.ToBool(m_PlayerInfo.m_completedAchievements[i]) ? "[X] " : "[ ] ") + ZGAchievement.m_Hints[i] + "\n";
+			((SpriteText)m_SheetAchievements.transform.Find("List").GetComponent(typeof(SpriteText))).Text = szList;
+		}
+		else if (iState == State_Highscores)
+		{
+			var szList = "";
+			var aScores = GetLocalScores(m_iMode);
+			for (var i = 0; aScores != null && i < aScores.length; i++)
+				szList += (i + 1) + ". " + aScores[i] + "\n";
+			((SpriteText)m_SheetHighscores.transform.Find("List").GetComponent(typeof(SpriteText))).Text = szList;
+		}
+		ShowSheet();
+	}
+
+	/// <summary>
+	/// With bHideSheet the sheet shown slides away first.
+	/// </summary>
+	public virtual IEnumerator SetState(int iState, bool bHideSheet)
+	{
+		if (bHideSheet == true && m_Sheet.active == true)
+		{
+			iTween.MoveTo(m_Sheet, iTween.Hash("y", -20, "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
+			yield return new WaitForSeconds(0.5f);
+		}
+		SetState(iState);
+	}
+
+	public virtual void OnAchievementsBack()
+	{
+		StartCoroutine(SetState(m_iPreviousState, true));
+	}
+
+	public virtual void OnHighscoresBack()
+	{
+		StartCoroutine(SetState(m_iPreviousState, true));
+	}
+
+	/// <summary>
+	/// Slides the sheet away, then play goes on from where it showed: the in-game menu back to
+	/// aiming, the rate prompt to the next zombie, the results to a new run of the mode.
+	/// </summary>
+	public virtual IEnumerator HideSheet()
+	{
+		var iState = m_iState;
+		PlayPaperSound();
+		iTween.MoveTo(m_Sheet, iTween.Hash("y", -20, "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
+		yield return new WaitForSeconds(0.5f);
+		m_Sheet.SetActiveRecursively(false);
+
+		if (iState == State_InGameMenu)
+		{
+			m_Weapon.SetState(ZGWeapon.State_Draw);
+			SetState(State_Aiming);
+			ShowHud(true);
+		}
+		else if (iState == State_Rate)
+			SetState(State_Searching);
+		else if (iState == State_Results)
+			StartMode(m_iMode);
+	}
+
+	/// <summary>
+	/// The HUD buttons come back to the places they had at the start, as the in-game menu slides
+	/// them away.
+	/// </summary>
+	public virtual void ShowHud(bool bShow)
+	{
+		GameObject[] hud = { m_ButtonMenu, m_ButtonSwitchWeapon, m_WeaponIndicator };
+		for (var i = 0; i < hud.Length; i++)
+		{
+			hud[i].SetActiveRecursively(bShow);
+			if (bShow == true)
+				iTween.MoveTo(hud[i], iTween.Hash("position", m_vHudPositions[i], "time", 0.25f, "easetype", iTween.EaseType.easeOutQuad));
+		}
+		m_Crosshair.SetActiveRecursively(bShow);
+		m_ZombiesText.gameObject.SetActiveRecursively(bShow);
+		m_AmmoText.gameObject.SetActiveRecursively(bShow);
+	}
+
+	public virtual void UpdateCountLabels()
+	{
+		m_ZombiesText.Text = "Zombies: " + m_iZombies;
+		if (m_iMode == Mode_Progression)
+			m_AmmoText.Text = "Difficulty " + (Mathf.Min(m_PlayerInfo.m_iProgressionLevel, NbProgressionLevels - 1) + 1) + "/" + NbProgressionLevels;
+		else if (m_iMode == Mode_LimitedAmmo)
+			m_AmmoText.Text = "Bullets: " + m_iAmmo;
+		else if (m_iMode == Mode_Grenade)
+			m_AmmoText.Text = "Grenades: " + m_iAmmo;
+		else
+			m_AmmoText.Text = "Misses allowed: " + m_iAmmo;
+	}
+
+	public virtual void SetWeapon(ZGWeapon weapon)
+	{
+		if (m_Weapon != null && m_Weapon != weapon)
+			m_Weapon.SetState(ZGWeapon.State_Holstered);
+		m_Weapon = weapon;
+	}
+
+	/// <summary>
+	/// The indicator's frames are the rifle, the bow and the grenade.
+	/// </summary>
+	public virtual void UpdateWeaponIndicator()
+	{
+		SetSpriteFrame(m_WeaponIndicator, m_Weapon == m_Rifle ? 0 : m_Weapon == m_Bow ? 1 : 2);
+	}
+
+	public virtual GameObject LoadZombie(int iIndex)
+	{
+		return (GameObject)Instantiate(m_ZombiePrefabs[iIndex]);
+	}
+
+	public virtual void UnloadLastZombie()
+	{
+		if (m_LastZombie != null)
+			Destroy(m_LastZombie);
+		m_LastZombie = null;
+	}
+
+	public virtual bool IsZombieMale(GameObject zombie)
+	{
+		return zombie.name.IndexOf("Female") < 0;
+	}
+
+	public virtual void GoToNextBodyPart()
+	{
+		m_iTargetBodyPart = (int)m_Targets.GetRandomValue();
+		ShowMessageBox("Hit the " + BodyPartNames[m_iTargetBodyPart] + "!");
+	}
+
+	/// <summary>
+	/// Limited Ammo and Grenade end with nothing left to shoot, the other modes past their misses
+	/// allowed; Progression ends when its last level is passed and the ending was not yet seen.
+	/// </summary>
+	public virtual bool IsModeDone()
+	{
+		if (m_iMode == Mode_Progression)
+			return m_PlayerInfo.m_iProgressionLevel >= NbProgressionLevels && m_PlayerInfo.m_bSeenEnding == false;
+		if (m_iMode == Mode_LimitedAmmo || m_iMode == Mode_Grenade)
+			return m_iAmmo <= 0;
+		return m_iAmmo < 0;
+	}
+
+	public virtual void CompleteAchievement(int iAchievement)
+	{
+		m_PlayerInfo.m_completedAchievements[iAchievement] = true;
+		SavePlayerInfo();
+		ShowMessageBox("Achievement Unlocked!\n" + ZGAchievement.m_Hints[iAchievement]);
+	}
+
+	public virtual void SavePlayerInfo()
+	{
+		m_PlayerInfo.Save();
+	}
+
+	/// <summary>
+	/// Messages asked for while one shows wait their turn.
+	/// </summary>
+	public virtual void ShowMessageBox(string szMessage)
+	{
+		m_Messages.Enqueue(szMessage);
+		if (m_Messages.Count == 1)
+			StartCoroutine(DoMessageBoxes());
+	}
+
+	public virtual IEnumerator DoMessageBoxes()
+	{
+		while (m_Messages.Count > 0)
+		{
+			m_MessageBox.Text = m_Messages.Peek();
+			m_MessageBox.gameObject.SetActiveRecursively(true);
+			PlaySFXSound(m_MessageBoxSound);
+			yield return new WaitForSeconds(2);
+			m_MessageBox.gameObject.SetActiveRecursively(false);
+			m_Messages.Dequeue();
+		}
+	}
+
+	public virtual void PlaySFXSound(AudioClip clip)
+	{
+		m_SFXSoundSource.PlayOneShot(clip);
+	}
+
+	public virtual void PlaySFXSound(AudioClip[] clips)
+	{
+		PlaySFXSound(clips[Maths.RandomInt(clips.Length)]);
+	}
+
+	public virtual AudioClip PlayVoiceSound(AudioClip[] clips)
+	{
+		m_VoiceSoundSource.clip = clips[Maths.RandomInt(clips.Length)];
+		m_VoiceSoundSource.Play();
+		return m_VoiceSoundSource.clip;
+	}
+
+	public virtual void PunchButton(GameObject button)
+	{
+		iTween.PunchPosition(button, iTween.Hash("amount", new Vector3(0, 0.2f, 0), "time", 0.5f));
+	}
+
+	public virtual void ToggleMusic()
+	{
+		m_PlayerInfo.m_bMusicOn = !m_PlayerInfo.m_bMusicOn;
+		SavePlayerInfo();
+	}
+
+	public virtual void ToggleSound()
+	{
+		m_PlayerInfo.m_bSoundOn = !m_PlayerInfo.m_bSoundOn;
+		SavePlayerInfo();
+	}
+
+	public virtual void ToggleVoices()
+	{
+		m_PlayerInfo.m_bVoicesOn = !m_PlayerInfo.m_bVoicesOn;
+		SavePlayerInfo();
+	}
+
+	/// <summary>
+	/// Shows each switch On or Off on its button and applies it to its sounds.
+	/// </summary>
+	public virtual void UpdateInGameMenuOptions()
+	{
+		((SpriteText)m_SheetInGameMenu.transform.Find("ButtonMusic").GetComponent(typeof(SpriteText))).Text = "Music: " + (m_PlayerInfo.m_bMusicOn ? "On" : "Off");
+		((SpriteText)m_SheetInGameMenu.transform.Find("ButtonSounds").GetComponent(typeof(SpriteText))).Text = "Sounds: " + (m_PlayerInfo.m_bSoundOn ? "On" : "Off");
+		((SpriteText)m_SheetInGameMenu.transform.Find("ButtonVoices").GetComponent(typeof(SpriteText))).Text = "Voices: " + (m_PlayerInfo.m_bVoicesOn ? "On" : "Off");
+		m_MusicSoundSource.mute = !m_PlayerInfo.m_bMusicOn;
+		m_SFXSoundSource.mute = !m_PlayerInfo.m_bSoundOn;
+		m_WindSound.mute = !m_PlayerInfo.m_bSoundOn;
+		m_VoiceSoundSource.mute = !m_PlayerInfo.m_bVoicesOn;
 	}
 }

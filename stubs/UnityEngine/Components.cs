@@ -9,6 +9,9 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
+		public float nearClipPlane = 0.3f;
+		public bool orthographic;
+		public float orthographicSize = 5;
 
 		public static Camera main
 		{
@@ -16,6 +19,26 @@ namespace UnityEngine
 		}
 
 		public int pixelWidth { get { return Screen.width; } }
+
+		// Half the view's height at a depth in front of the camera.
+		float HalfHeight(float fDepth)
+		{
+			return orthographic ? orthographicSize : fDepth * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 vScreen)
+		{
+			var fHalf = HalfHeight(vScreen.z);
+			var vLocal = new Vector3((vScreen.x / Screen.width * 2 - 1) * fHalf * Screen.width / Screen.height, (vScreen.y / Screen.height * 2 - 1) * fHalf, vScreen.z);
+			return transform.position + transform.rotation * vLocal;
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 vWorld)
+		{
+			var vLocal = Quaternion.Inverse(transform.rotation) * (vWorld - transform.position);
+			var fHalf = HalfHeight(vLocal.z);
+			return new Vector3((vLocal.x / (fHalf * Screen.width / Screen.height) + 1) / 2 * Screen.width, (vLocal.y / fHalf + 1) / 2 * Screen.height, vLocal.z);
+		}
 	}
 
 	public class AudioClip : Object
@@ -34,8 +57,16 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
+		public bool mute;
+		public bool playOnAwake;
 		bool m_bPlaying;
 		float m_fStartTime;
+
+		void Awake()
+		{
+			if (playOnAwake)
+				Play();
+		}
 
 		public float time { get { return Mathf.Max(0, Time.time - m_fStartTime); } }
 		public bool isPlaying { get { return m_bPlaying && clip != null && (loop || Time.time - m_fStartTime < clip.length); } }
@@ -44,7 +75,8 @@ namespace UnityEngine
 		{
 			m_bPlaying = true;
 			m_fStartTime = Time.time + iDelaySamples / 44100f;
-			Engine.Log("sound " + clip?.name);
+			if (!mute)
+				Engine.Log("sound " + clip?.name);
 		}
 
 		public void Stop()
@@ -54,7 +86,8 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip oneShot)
 		{
-			Engine.Log("sound " + oneShot?.name);
+			if (!mute)
+				Engine.Log("sound " + oneShot?.name);
 		}
 	}
 

@@ -175,6 +175,7 @@ namespace UnityEngine
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Clamp(float f, float min, float max) { return Math.Clamp(f, min, max); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Math.Clamp(t, 0, 1); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }

@@ -45,24 +45,34 @@ namespace UnityEngine
 			go.transform.root.gameObject.m_bKeep = true;
 		}
 
+		/// <summary>
+		/// A copy of the object, its components' fields and its children; the copy wakes once it
+		/// is whole.
+		/// </summary>
 		public static Object Instantiate(Object original)
 		{
 			var source = original is Component c ? c.gameObject : (GameObject)original;
-			var copy = new GameObject(source.name);
+			var copy = new GameObject(source.name + "(Clone)");
+			copy.active = false;
 			copy.tag = source.tag;
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localRotation = source.transform.localRotation;
 			copy.transform.localScale = source.transform.localScale;
 			foreach (var comp in source.m_Components.Where(x => !(x is Transform)))
 			{
-				var clone = (Component)copy.AddComponent(comp.GetType());
+				var clone = copy.AddComponent(comp.GetType());
 				foreach (var field in comp.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (field.DeclaringType != typeof(Component) && field.DeclaringType != typeof(Object))
 						field.SetValue(clone, field.GetValue(comp));
 			}
 			foreach (Transform child in source.transform)
-				((GameObject)Instantiate(child.gameObject)).transform.parent = copy.transform;
-			copy.active = source.active;
+			{
+				var childCopy = (GameObject)Instantiate(child.gameObject);
+				childCopy.name = child.gameObject.name;
+				childCopy.transform.parent = copy.transform;
+				childCopy.active = child.gameObject.active;
+			}
+			copy.active = true;
 			return original is Component ? copy.GetComponent(original.GetType()) : copy;
 		}
 
