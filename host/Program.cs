@@ -12,6 +12,8 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Engine.Output = szLine => Console.WriteLine("[" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "] " + szLine);
+		// A phone's screen: 480 x 320 pixels, 3 inches wide.
+		Screen.dpi = 160;
 		Scenes.Register();
 		Engine.Load(args.Length > 0 ? args[0] : "ChartboostIntro");
 		string szLine;
@@ -45,7 +47,9 @@ public static class Program
 				{
 					var label = go.GetComponent<SpriteText>();
 					var fAlpha = go.renderer == null ? 1 : go.renderer.material.color.a;
-					Console.WriteLine("  " + Scenes.PathOf(go.transform) + (label != null ? ": \"" + label.Text.Replace("\n", "\\n") + "\"" : "") + (fAlpha != 1 ? " (alpha " + fAlpha.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
+					var vScreen = go.GetComponent<SphereCollider>() != null ? Camera.main.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+					Console.WriteLine("  " + Scenes.PathOf(go.transform) + (label != null ? ": \"" + label.Text.Replace("\n", "\\n") + "\"" : "") + (fAlpha != 1 ? " (alpha " + fAlpha.ToString("0.00", CultureInfo.InvariantCulture) + ")" : "")
+						+ (vScreen.z > 0 ? string.Format(CultureInfo.InvariantCulture, " (on screen at {0:0.00} {1:0.00})", vScreen.x, vScreen.y) : ""));
 				}
 				break;
 			case "quit":

@@ -143,9 +143,26 @@ public static class Scenes
 		return sheet;
 	}
 
-	static ZGGameplayParams Params(float fMinDistance, float fMaxDistance, float fMaxWind)
+	static ZGGameplayParams Params(float fMinDistance, float fMaxDistance, float fMaxWind, float fGravity = 9.81f, float fInfluence = 20)
 	{
-		return new ZGGameplayParams { m_fMinSpawnDistance = fMinDistance, m_fMaxSpawnDistance = fMaxDistance, m_fMaxWindStrength = fMaxWind, m_fMinVaryingWindAngleSpeed = 0.02f, m_fMaxVaryingWindAngleSpeed = 0.1f, m_fMinVaryingWindStrengthSpeed = 0.02f, m_fMaxVaryingWindStrengthSpeed = 0.1f };
+		return new ZGGameplayParams { m_fMinSpawnDistance = fMinDistance, m_fMaxSpawnDistance = fMaxDistance, m_fMaxWindStrength = fMaxWind, m_fMinVaryingWindAngleSpeed = 0.02f, m_fMaxVaryingWindAngleSpeed = 0.1f, m_fMinVaryingWindStrengthSpeed = 0.02f, m_fMaxVaryingWindStrengthSpeed = 0.1f, m_fGravity = fGravity, m_fInfluence = fInfluence };
+	}
+
+	/// <summary>
+	/// A blank zombie prefab: its parts are spheres where a standing body has them, facing +Z.
+	/// </summary>
+	static GameObject Zombie(string szName)
+	{
+		var zombie = Make(szName);
+		var parts = new (string, float, float, float)[] { ("Head", 0, 1.75f, 0.15f), ("Torso", 0, 1.2f, 0.25f), ("LeftArm", -0.4f, 1.2f, 0.12f), ("RightArm", 0.4f, 1.2f, 0.12f), ("LeftLeg", -0.15f, 0.5f, 0.15f), ("RightLeg", 0.15f, 0.5f, 0.15f) };
+		foreach (var (szPart, x, y, fRadius) in parts)
+		{
+			var part = Make(szPart, zombie.transform);
+			part.transform.localPosition = new Vector3(x, y, 0);
+			part.AddComponent<SphereCollider>().radius = fRadius;
+		}
+		zombie.SetActiveRecursively(false);
+		return zombie;
 	}
 
 	static void Game()
@@ -166,17 +183,21 @@ public static class Scenes
 		game.m_HSController = go.AddComponent<HSController>();
 		game.m_Player = Make("Player").transform;
 		var weapons = new[] { "Rifle", "Bow", "Grenade" }.Select(szWeapon => Make(szWeapon, game.m_Player).AddComponent<ZGWeapon>()).ToArray();
-		foreach (var weapon in weapons)
-			weapon.gameObject.active = false;
+		var speeds = new[] { 800f, 100, 40 };
+		for (var i = 0; i < weapons.Length; i++)
+		{
+			weapons[i].m_fSpeed = speeds[i];
+			weapons[i].m_FireSound = new AudioClip(weapons[i].name.ToLower() + "_fire", 0.5f);
+			weapons[i].gameObject.active = false;
+		}
 		game.m_Rifle = weapons[0];
 		game.m_Bow = weapons[1];
 		game.m_Grenade = weapons[2];
-		game.m_ZombiePrefabs = new[] { Make("ZombieMale"), Make("ZombieFemale") };
-		foreach (var prefab in game.m_ZombiePrefabs)
-			prefab.active = false;
-		game.m_GameplayParams = new[] { Params(50, 600, 20), Params(50, 400, 15), Params(30, 200, 10), Params(50, 300, 30), Params(50, 400, 15), Params(50, 400, 15), Params(20, 60, 5) };
-		game.m_GameplayParamsBow = new[] { Params(30, 150, 10), Params(30, 120, 8), Params(20, 80, 5), Params(30, 100, 15), Params(30, 120, 8), Params(30, 120, 8), Params(20, 60, 5) };
-		game.m_GameplayParamsGrenade = Params(20, 60, 5);
+		game.m_ZombiePrefabs = new[] { Zombie("ZombieMale"), Zombie("ZombieFemale") };
+		// Survival has no influence; Hurricane has a high one and no gravity.
+		game.m_GameplayParams = new[] { Params(50, 600, 20), Params(50, 400, 15), Params(30, 200, 10), Params(50, 300, 30, 0, 60), Params(50, 400, 15, 9.81f, 0), Params(50, 400, 15), Params(15, 40, 5) };
+		game.m_GameplayParamsBow = new[] { Params(30, 150, 10), Params(30, 120, 8), Params(20, 80, 5), Params(30, 100, 15, 0, 60), Params(30, 120, 8, 9.81f, 0), Params(30, 120, 8), Params(15, 40, 5) };
+		game.m_GameplayParamsGrenade = Params(15, 40, 5);
 
 		game.m_MusicSoundSource = Source("Music", go.transform);
 		game.m_MusicSoundSource.clip = new AudioClip("music", 120);
@@ -211,8 +232,7 @@ public static class Scenes
 		game.m_SheetInGameMenu = Sheet("SheetInGameMenu", "ButtonResume=OnResume", "ButtonAbort=OnAbort", "ButtonAchievements=OnInGameMenuAchievements", "ButtonHighscores=OnInGameMenuHighscores", "ButtonMusic=OnInGameMenuMusic", "ButtonSounds=OnInGameMenuSounds", "ButtonVoices=OnInGameMenuVoices");
 		game.m_SheetResults = Sheet("SheetResults", "Result", "Message", "ButtonRetry=OnResultsMenuRetry", "ButtonAbort=OnResultsMenuAbort", "ButtonAchievements=OnResultsMenuAchievements", "ButtonHighscores=OnResultsMenuHighscores", "ButtonPostScore=OnResultsMenuPostScore");
 		var name = Make("Name", game.m_SheetResults.transform);
-		name.AddComponent<UITextField>();
-		Label("control_text", "", name.transform);
+		name.AddComponent<UITextField>().spriteText = Label("control_text", "", name.transform);
 		game.m_SheetResults.SetActiveRecursively(false);
 		game.m_SheetAchievements = Sheet("SheetAchievements", "List", "ButtonBack=OnAchievementsBack");
 		game.m_SheetHighscores = Sheet("SheetHighscores", "List", "ButtonBack=OnHighscoresBack");

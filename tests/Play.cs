@@ -53,6 +53,39 @@ static class Play
 		Engine.Run(10);
 	}
 
+	/// <summary>
+	/// Aims at vAim as a player does (press, hold until the zoom has settled, release) and
+	/// gives the shot one and a half seconds of flight, steering with a key if one is given.
+	/// </summary>
+	public static void Shoot(ZGGame game, Vector3 vAim, KeyCode steer = KeyCode.None)
+	{
+		var fFOV = game.m_Camera.fieldOfView;
+		game.m_Camera.fieldOfView = game.m_fAimFOV;
+		var vScreen = game.m_Camera.WorldToScreenPoint(vAim);
+		game.m_Camera.fieldOfView = fFOV;
+		Input.SetMouse(true, vScreen.x, vScreen.y);
+		Engine.Run(0.6f);
+		Input.SetMouse(false, vScreen.x, vScreen.y);
+		Engine.Frame();
+		for (var i = 0; i < 75; i++)
+		{
+			Input.PressKey(steer);
+			Engine.Frame();
+		}
+	}
+
+	/// <summary>
+	/// Where to aim for the shot, pulled by the wind and gravity frame by frame, to meet the
+	/// zombie's part, or its feet.
+	/// </summary>
+	public static Vector3 AimFor(ZGGame game, string szPart, bool bForWind = true)
+	{
+		var vTarget = szPart == null ? game.m_Zombie.transform.position : game.m_Zombie.transform.Find(szPart).position;
+		var t = Vector3.Distance(vTarget, game.m_Camera.transform.position) / game.m_Weapon.m_fSpeed;
+		var vPull = (bForWind ? game.m_vWind : Vector3.zero) + new Vector3(0, -game.m_fGravity, 0);
+		return vTarget - vPull * ((t * t + t * Engine.Step) / 2);
+	}
+
 	public static string Text(GameObject sheet, string szPath)
 	{
 		return ((SpriteText)sheet.transform.Find(szPath).GetComponent(typeof(SpriteText))).Text;

@@ -187,9 +187,8 @@ public partial class ZGGame : DTMonoBehaviour
 							ex.PlayVoiceSound(ex.m_BodyPartsMissVoices);
 							ex.m_bForceMissVoice = false;
 						}
-						// If the miss branch ran, et is still null from Begin, so et.length would
-						// throw here; only the hit branch sets it.
-						return Yield(8, new WaitForSeconds(Mathf.Max(et.length + 0.5f, 1f)));
+						// Only the hit branch sets et; without it the wait is the one-second minimum.
+						return Yield(8, new WaitForSeconds(Mathf.Max((et != null ? et.length : 0) + 0.5f, 1f)));
 					}
 					et = ex.PlayVoiceSound(ex.m_HitVoices);
 					return Yield(9, new WaitForSeconds(Mathf.Max(et.length + 0.5f, 1f)));

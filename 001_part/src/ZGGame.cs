@@ -25,6 +25,8 @@ public partial class ZGGame : DTMonoBehaviour
 	public static int State_Searching = 8;
 	public static int State_Aiming = 9;
 	public static int State_SwitchWeapon = 10;
+	public static int State_Shot = 11;
+	public static int State_ShotDone = 12;
 
 	public static int Hint_Progression = 0;
 	public static int Hint_LimitedAmmo = 1;
@@ -48,6 +50,7 @@ public partial class ZGGame : DTMonoBehaviour
 	public static int GrenadesPerKill = 1;
 	public static int GrenadesPerKillPlus = 2;
 	public static float ZombiePosY = 0;
+	public static float GrenadeBlastRadius = 3;
 	public static string[] BodyPartNames = { "Torso", "LeftArm", "RightArm", "LeftLeg", "RightLeg" };
 
 	public bool IsQuatanexVersion;
@@ -174,6 +177,8 @@ public partial class ZGGame : DTMonoBehaviour
 	public float m_fMaxVaryingWindAngleSpeed;
 	public float m_fMinVaryingWindStrengthSpeed;
 	public float m_fMaxVaryingWindStrengthSpeed;
+	public float m_fGravity;
+	public float m_fInfluence;
 
 	public float m_fSpawnAngle;
 	public float m_fSpawnDistance;
@@ -195,6 +200,12 @@ public partial class ZGGame : DTMonoBehaviour
 	public float m_fCamNoiseValue;
 	public float m_fCamNoiseStrength;
 	public Quaternion m_qBaseCamRot;
+	public Vector3 m_vShotPos;
+	public Vector3 m_vShotVelocity;
+	public float m_fShotTime;
+	public bool m_bShotInfluenced;
+	public int m_iBodyParts;
+	public int m_iBodyPartsInARow;
 
 	public bool m_bFirstZombie = true;
 	public bool m_bFirstGameModeZombie;
@@ -954,6 +965,227 @@ public partial class ZGGame : DTMonoBehaviour
 			m_fCamNoiseValue += Time.deltaTime * 2;
 			m_Camera.transform.rotation = m_qBaseCamRot * Quaternion.Euler((Mathf.PerlinNoise(m_fCamNoiseValue, 0) - 0.5f) * m_fCamNoiseStrength, (Mathf.PerlinNoise(0, m_fCamNoiseValue) - 0.5f) * m_fCamNoiseStrength, 0);
 		}
+
+		if (m_iMode == Mode_Influence && (m_iState == State_Aiming || m_iState == State_Shot))
+			UpdateVaryingWind();
+		if (m_iState == State_Aiming)
+			UpdateAiming();
+		else if (m_iState == State_Shot)
+			UpdateShot();
+	}
+
+	/// <summary>
+	/// Hurricane's wind goes on along the Perlin noise where the search started it.
+	/// </summary>
+	public virtual void UpdateVaryingWind()
+	{
+		m_fVaryingWindStrengthValue += m_fVaryingWindStrengthSpeed * Time.deltaTime;
+		m_fVaryingWindAngleValue += m_fVaryingWindAngleSpeed * Time.deltaTime;
+		m_fWindStrength = m_fMinWindStrength + Mathf.PerlinNoise(m_fVaryingWindStrengthValue, 0) * (m_fMaxWindStrength - m_fMinWindStrength);
+		m_fWindAngle = Mathf.PerlinNoise(m_fVaryingWindAngleValue, 0) * 360;
+		m_vWind = new Vector3(Mathf.Cos((m_fWindAngle + 90) * Mathf.Deg2Rad) * m_fWindStrength, 0, Mathf.Sin((m_fWindAngle + 90) * Mathf.Deg2Rad) * m_fWindStrength);
+		OnWindStrengthUpdate(m_fWindStrength);
+		OnWindAngleUpdate(m_fWindAngle);
+	}
+
+	/// <summary>
+	/// Press to aim, hold to move the crosshair, release to fire.
+	/// </summary>
+	public virtual void UpdateAiming()
+	{
+		if (Input.GetMouseButtonDown(0) == true)
+		{
+			m_vPressPos = Input.mousePosition;
+			m_vNewPos = Input.mousePosition;
+			UpdateAimingValues(true);
+			SetAimZoom(true);
+
+			// Aiming once is the lesson of the aim tutorial.
+			if (m_iTutorial != -1)
+			{
+				m_PlayerInfo.m_bSeenAimTutorial = true;
+				m_PlayerInfo.m_bSeenNewAimTutorial = true;
+				StartCoroutine(ShowTutorial(-1));
+			}
+		}
+		else if (Input.GetMouseButton(0) == true)
+		{
+			m_vNewPos = Input.mousePosition;
+			UpdateAimingValues(false);
+			UpdateCrosshair();
+		}
+		else if (Input.GetMouseButtonUp(0) == true)
+		{
+			Fire();
+			SetAimZoom(false);
+		}
+	}
+
+	/// <summary>
+	/// The shot leaves the camera through the crosshair at the weapon's speed.
+	/// </summary>
+	public virtual void Fire()
+	{
+		Ray ray = m_Camera.ScreenPointToRay(m_Camera2D.WorldToScreenPoint(m_Crosshair.transform.position));
+		m_vShotPos = ray.origin;
+		m_vShotVelocity = ray.direction * m_Weapon.m_fSpeed;
+		m_fShotTime = 0;
+		m_bShotInfluenced = false;
+		m_bZombieHit = false;
+
+		PunchCameraPosition(true);
+		PlaySFXSound(m_Weapon.m_FireSound);
+		if (m_iMode == Mode_LimitedAmmo || m_iMode == Mode_Grenade)
+			m_iAmmo--;
+		UpdateCountLabels();
+		SetState(State_Shot);
+	}
+
+	int Steer(KeyCode key, KeyCode arrow)
+	{
+		return Input.GetKey(key) == true || Input.GetKey(arrow) == true ? 1 : 0;
+	}
+
+	/// <summary>
+	/// One frame of the flight: the wind, gravity and, while the player steers with the mouse
+	/// held or the keys, the influence along the camera's right and up.
+	/// </summary>
+	public virtual void UpdateShot()
+	{
+		Vector3 vInfluence = new Vector3(Steer(KeyCode.D, KeyCode.RightArrow) - Steer(KeyCode.A, KeyCode.LeftArrow), Steer(KeyCode.W, KeyCode.UpArrow) - Steer(KeyCode.S, KeyCode.DownArrow), 0);
+		if (Input.GetMouseButtonDown(0) == true)
+			m_vPressPos = Input.mousePosition;
+		if (Input.GetMouseButton(0) == true)
+			vInfluence += new Vector3(Mathf.Clamp((Input.mousePosition.x - m_vPressPos.x) / m_fMaxAimingX, -1, 1), Mathf.Clamp((Input.mousePosition.y - m_vPressPos.y) / m_fMaxAimingY, -1, 1), 0);
+		m_bInfluenceIndicatorVisible = m_fInfluence > 0 && (Input.GetMouseButton(0) == true || vInfluence.magnitude > 0);
+		m_bShotInfluenced = m_bShotInfluenced || m_bInfluenceIndicatorVisible;
+
+		Vector3 vAcceleration = m_vWind + new Vector3(0, -m_fGravity, 0);
+		if (m_bInfluenceIndicatorVisible == true)
+			vAcceleration += m_Camera.transform.rotation * vInfluence * m_fInfluence;
+		m_vShotVelocity += vAcceleration * Time.deltaTime;
+		Vector3 vNext = m_vShotPos + m_vShotVelocity * Time.deltaTime;
+		m_fShotTime += Time.deltaTime;
+
+		RaycastHit hit;
+		if (Physics.Linecast(m_vShotPos, vNext, out hit) == true)
+			EndShot(hit.point, hit.collider.gameObject.name);
+		else if (vNext.y < 0 || m_fShotTime > 3)
+			EndShot(vNext, null);
+		m_vShotPos = vNext;
+	}
+
+	/// <summary>
+	/// Judges where the shot ended: a grenade blasts the zombie within its reach, a bullet or an
+	/// arrow kills with the head and hits with another part (in Body Parts only the one
+	/// indicated); the rest misses. Then the mode's rules apply and the post-shot sequence runs.
+	/// </summary>
+	public virtual void EndShot(Vector3 vPoint, string szPart)
+	{
+		SetState(State_ShotDone);
+		m_bInfluenceIndicatorVisible = false;
+		int iPart = System.Array.IndexOf(BodyPartNames, szPart);
+
+		if (m_Weapon == m_Grenade)
+		{
+			PunchCameraPositionExplosion();
+			m_bZombieKilled = Vector3.Distance(vPoint, m_Zombie.transform.position) <= GrenadeBlastRadius;
+		}
+		else if (szPart == "Head")
+		{
+			m_bZombieKilled = true;
+			m_PlayerInfo.m_iTotalHeadshots++;
+			if (m_bShotInfluenced == false)
+				m_PlayerInfo.m_iTotalHeadshotsNoInfluence++;
+			if (m_fSpawnDistance >= ZGAchievement.HeadShotsFarDistance)
+				m_PlayerInfo.m_iFarHeadshots++;
+		}
+		else if (iPart >= 0 && (m_iMode != Mode_BodyParts || iPart == m_iTargetBodyPart))
+		{
+			m_bHitTorso = m_bHitTorso || iPart == 0;
+			m_bHitLeftArm = m_bHitLeftArm || iPart == 1;
+			m_bHitRightArm = m_bHitRightArm || iPart == 2;
+			m_bHitLeftLeg = m_bHitLeftLeg || iPart == 3;
+			m_bHitRightLeg = m_bHitRightLeg || iPart == 4;
+			if (m_iMode == Mode_BodyParts)
+			{
+				// The zombie falls once all its parts are hit.
+				m_bZombieHit = true;
+				m_bZombieKilled = m_bHitTorso && m_bHitLeftArm && m_bHitRightArm && m_bHitLeftLeg && m_bHitRightLeg;
+				m_iBodyParts++;
+				m_iBodyPartsInARow++;
+				m_PlayerInfo.m_iTotalBodyParts++;
+				m_PlayerInfo.m_iBestBodyPartsInARow = Mathf.Max(m_PlayerInfo.m_iBestBodyPartsInARow, m_iBodyPartsInARow);
+			}
+		}
+
+		if (m_bZombieKilled == true)
+			OnZombieKilled();
+		else if (m_bZombieHit == false)
+		{
+			m_iMissedAShot = true;
+			m_iBodyPartsInARow = 0;
+			// The other modes count down their misses allowed; Eagle Eye allows none.
+			if (m_iMode != Mode_Progression && m_iMode != Mode_LimitedAmmo && m_iMode != Mode_Grenade)
+				m_iAmmo--;
+		}
+
+		if (m_iMode == Mode_LimitedAmmo && m_iAmmo >= ZGAchievement.AccumulateBulletsLimitedAmmoCount && Boo.Lang.Runtime.RuntimeServices.ToBool(m_PlayerInfo.m_completedAchievements[ZGAchievement.AccumulateBulletsLimitedAmmo]) == false)
+			CompleteAchievement(ZGAchievement.AccumulateBulletsLimitedAmmo);
+		if (IsModeDone() == true)
+			EndRun();
+		UpdateCountLabels();
+		StartCoroutine(AfterShot());
+	}
+
+	/// <summary>
+	/// A kill counts for the run and earns what the mode's hint says: the next level in
+	/// Progression (whose spawn is then rolled anew), ammunition in Limited Ammo and Grenade, a
+	/// stronger wind in Hurricane.
+	/// </summary>
+	public virtual void OnZombieKilled()
+	{
+		m_iZombies++;
+		if (m_iMode == Mode_Progression)
+		{
+			m_bWasLimitedAmmoUnlocked = IsGameModeUnlocked(Mode_LimitedAmmo);
+			m_bWasBodyPartsUnlocked = IsGameModeUnlocked(Mode_BodyParts);
+			m_bWasInfluenceUnlocked = IsGameModeUnlocked(Mode_Influence);
+			m_bWasHardcoreUnlocked = IsGameModeUnlocked(Mode_Hardcore);
+			m_bWasHeadshotsUnlocked = IsGameModeUnlocked(Mode_HeadShots);
+			m_bWasGrenadeUnlocked = IsGameModeUnlocked(Mode_Grenade);
+			m_PlayerInfo.m_iProgressionLevel++;
+			m_PlayerInfo.m_bHasPreviousSpawnParams = false;
+		}
+		else if (m_iMode == Mode_LimitedAmmo)
+			m_iAmmo += m_iMissedAShot == false ? BulletsPerKillPlus : BulletsPerKill;
+		else if (m_iMode == Mode_Grenade)
+			m_iAmmo += m_iMissedAShot == false ? GrenadesPerKillPlus : GrenadesPerKill;
+		else if (m_iMode == Mode_Influence)
+			m_iInfluenceLevel++;
+	}
+
+	/// <summary>
+	/// The run's result becomes the mode's best when it beats it.
+	/// </summary>
+	public virtual void EndRun()
+	{
+		if (m_iMode == Mode_LimitedAmmo)
+			m_PlayerInfo.m_iBestLimitedAmmo = Mathf.Max(m_PlayerInfo.m_iBestLimitedAmmo, m_iZombies);
+		else if (m_iMode == Mode_BodyParts)
+			m_PlayerInfo.m_iBestBodyParts = Mathf.Max(m_PlayerInfo.m_iBestBodyParts, m_iBodyParts);
+		else if (m_iMode == Mode_Influence)
+			m_PlayerInfo.m_iBestInfluence = Mathf.Max(m_PlayerInfo.m_iBestInfluence, m_iZombies);
+		else if (m_iMode == Mode_Hardcore)
+			m_PlayerInfo.m_iBestHardcore = Mathf.Max(m_PlayerInfo.m_iBestHardcore, m_iZombies);
+		else if (m_iMode == Mode_HeadShots)
+			m_PlayerInfo.m_iBestHeadshots = Mathf.Max(m_PlayerInfo.m_iBestHeadshots, m_iZombies);
+		CheckAchievements();
+	}
+
+	public virtual IEnumerator AfterShot()
+	{
+		return new ar(this).GetEnumerator();
 	}
 
 	public virtual void OnMainMenuProgression() { OnMainMenuMode(Mode_Progression, Hint_Progression); }
@@ -1012,6 +1244,8 @@ public partial class ZGGame : DTMonoBehaviour
 		m_iZombies = 0;
 		m_iAmmo = new int[] { 0, LimitedAmmoModeBullets, BodyPartsModeBullets, InfluenceModeBullets, HardcoreModeBullets, 0, GrenadeModeGrenades }[iMode];
 		m_iInfluenceLevel = 0;
+		m_iBodyParts = 0;
+		m_iBodyPartsInARow = 0;
 		m_bFirstGameModeZombie = true;
 		m_bFirstBodyPartsHit = true;
 		m_bForceSearchVoice = true;
@@ -1038,6 +1272,8 @@ public partial class ZGGame : DTMonoBehaviour
 		m_fMaxVaryingWindAngleSpeed = gameplayParams.m_fMaxVaryingWindAngleSpeed;
 		m_fMinVaryingWindStrengthSpeed = gameplayParams.m_fMinVaryingWindStrengthSpeed;
 		m_fMaxVaryingWindStrengthSpeed = gameplayParams.m_fMaxVaryingWindStrengthSpeed;
+		m_fGravity = gameplayParams.m_fGravity;
+		m_fInfluence = gameplayParams.m_fInfluence;
 	}
 
 	/// <summary>
@@ -1065,6 +1301,8 @@ public partial class ZGGame : DTMonoBehaviour
 				szList += (Boo.Lang.Runtime.RuntimeServices.ToBool(m_PlayerInfo.m_completedAchievements[i]) ? "[X] " : "[ ] ") + ZGAchievement.m_Hints[i] + "\n";
 			((SpriteText)m_SheetAchievements.transform.Find("List").GetComponent(typeof(SpriteText))).Text = szList;
 		}
+		else if (iState == State_Results)
+			((SpriteText)m_SheetResults.transform.Find("Result").GetComponent(typeof(SpriteText))).Text = "Zombies: " + m_iZombies;
 		else if (iState == State_Highscores)
 		{
 			var szList = "";

@@ -13,4 +13,6 @@ public class ZGGameplayParams
 	public float m_fMaxVaryingWindAngleSpeed;
 	public float m_fMinVaryingWindStrengthSpeed;
 	public float m_fMaxVaryingWindStrengthSpeed;
+	public float m_fGravity;
+	public float m_fInfluence;
 }

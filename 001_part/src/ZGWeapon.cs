@@ -9,6 +9,8 @@ public class ZGWeapon : MonoBehaviour
 	public static int State_Holstered = 0;
 	public static int State_Draw = 1;
 
+	public float m_fSpeed;
+	public AudioClip m_FireSound;
 	public int m_iState;
 
 	public virtual void SetState(int iState)

@@ -7,9 +7,24 @@ public class SpriteText : MonoBehaviour
 	public string Text = "";
 }
 
+/// <summary>
+/// A text field shows its text on its sprite text.
+/// </summary>
 public class UITextField : MonoBehaviour
 {
-	public string Text = "";
+	public SpriteText spriteText;
+	string m_szText = "";
+
+	public string Text
+	{
+		get { return m_szText; }
+		set
+		{
+			m_szText = value;
+			if (spriteText != null)
+				spriteText.Text = value;
+		}
+	}
 }
 
 /// <summary>

@@ -33,6 +33,11 @@ namespace UnityEngine
 			return transform.position + transform.rotation * vLocal;
 		}
 
+		public Ray ScreenPointToRay(Vector3 vScreen)
+		{
+			return new Ray(transform.position, ScreenToWorldPoint(new Vector3(vScreen.x, vScreen.y, 1)) - transform.position);
+		}
+
 		public Vector3 WorldToScreenPoint(Vector3 vWorld)
 		{
 			var vLocal = Quaternion.Inverse(transform.rotation) * (vWorld - transform.position);
@@ -104,11 +109,6 @@ namespace UnityEngine
 		public void SetFloat(string szName, float fValue)
 		{
 			m_Values[szName] = fValue;
-		}
-
-		public float GetFloat(string szName)
-		{
-			return m_Values.TryGetValue(szName, out var f) ? f : 0;
 		}
 	}
 }

@@ -41,7 +41,6 @@ namespace UnityEngine
 				Object.Destroy(go);
 			s_szPendingLevel = null;
 			Log("LoadLevel " + szLevel);
-			Application.loadedLevelName = szLevel;
 			if (!Scenes.TryGetValue(szLevel, out var build))
 			{
 				Log("(empty scene " + szLevel + ")");
@@ -200,8 +199,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName;
-
 		public static void LoadLevel(string szLevel)
 		{
 			Engine.s_szPendingLevel = szLevel;

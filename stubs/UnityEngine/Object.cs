@@ -47,7 +47,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A copy of the object, its components' fields and its children; the copy wakes once it
-		/// is whole.
+		/// is whole. The host keeps prefabs as inactive objects, so a copy is always active, as an
+		/// instance of a prefab asset is.
 		/// </summary>
 		public static Object Instantiate(Object original)
 		{
@@ -70,15 +71,9 @@ namespace UnityEngine
 				var childCopy = (GameObject)Instantiate(child.gameObject);
 				childCopy.name = child.gameObject.name;
 				childCopy.transform.parent = copy.transform;
-				childCopy.active = child.gameObject.active;
 			}
 			copy.active = true;
 			return original is Component ? copy.GetComponent(original.GetType()) : copy;
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 
@@ -179,11 +174,6 @@ namespace UnityEngine
 			foreach (Transform child in transform)
 				found.AddRange(child.GetComponentsInChildren<T>());
 			return found.ToArray();
-		}
-
-		public void SendMessage(string szMethod, object value = null)
-		{
-			gameObject.SendMessage(szMethod, value);
 		}
 	}
 
