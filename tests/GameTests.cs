@@ -89,6 +89,26 @@ public class GameMenuTests
 	}
 
 	[Fact]
+	public void ThePlayerInfoSavedIsLoadedAgainByTheNextGameScene()
+	{
+		var game = Play.Game(12);
+		game.m_PlayerInfo.m_completedAchievements[ZGAchievement.Progression1] = true;
+		game.m_PlayerInfo.m_LimitedAmmoScores.Add(12);
+		game.m_PlayerInfo.m_LimitedAmmoScores.Add(7);
+		game.m_PlayerInfo.m_bMusicOn = false;
+		game.SavePlayerInfo();
+		Application.LoadLevel("Game");
+		Engine.Run(0.1f);
+		var info = Play.Find<ZGGame>().m_PlayerInfo;
+		Assert.NotSame(game.m_PlayerInfo, info);
+		Assert.Equal(12, info.m_iProgressionLevel);
+		Assert.Equal(new object[] { 12, 7 }, info.m_LimitedAmmoScores.Cast<object>());
+		Assert.Equal(true, info.m_completedAchievements[ZGAchievement.Progression1]);
+		Assert.Equal(false, info.m_completedAchievements[ZGAchievement.Progression2]);
+		Assert.True(Play.Find<ZGGame>().m_MusicSoundSource.mute);
+	}
+
+	[Fact]
 	public void TheSheetsListAchievementsWithTheirMarksAndTheModesScoresBestFirst()
 	{
 		var game = Play.Game();
@@ -208,10 +228,19 @@ public class GameSearchTests
 	}
 
 	[Fact]
-	public void TheTutorialAndInfluencePulsesLoopAndAddDebugAppendsALine()
+	public void TheTutorialAndInfluencePulsesLoopTheCameraNoiseShakesAndAddDebugAppendsALine()
 	{
 		var game = Play.Game();
 		Play.StartMode("OnMainMenuProgression");
+		var qBase = game.m_Camera.transform.rotation;
+		game.DoCameraNoise(true);
+		Engine.Run(0.5f);
+		var qShaken = game.m_Camera.transform.rotation;
+		Assert.NotEqual(qBase, qShaken);
+		game.DoCameraNoise(false);
+		Engine.Run(0.5f);
+		Assert.Equal(qShaken, game.m_Camera.transform.rotation);
+
 		game.m_bInfluenceIndicatorVisible = true;
 		var scales = new List<float>();
 		var alphas = new List<float>();

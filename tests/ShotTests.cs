@@ -105,6 +105,13 @@ public class ShotTests
 		Assert.False(game.m_bShotInfluenced);
 		Assert.Equal(1, game.m_iZombies);
 		Assert.Equal(1, game.m_PlayerInfo.m_iTotalHeadshotsNoInfluence);
+
+		// Hurricane's wind keeps changing while the player aims.
+		game = Aiming(49, "OnMainMenuInfluence");
+		var vWind = game.m_vWind;
+		Engine.Run(1);
+		Assert.NotEqual(vWind.ToString(), game.m_vWind.ToString());
+		Assert.Equal(Mathf.RoundToInt(game.m_fWindStrength) + "km", game.m_WindText.Text);
 	}
 
 	[Fact]

@@ -957,13 +957,13 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual void Update()
 	{
-		// The shake grows over a second and wanders with Perlin noise around the rotation the
-		// camera had when it started.
+		// The shake grows over a second to about a degree each way, wandering with Perlin noise
+		// around the rotation the camera had when it started.
 		if (m_bDoCameraNoise == true)
 		{
 			m_fCamNoiseStrength = Mathf.Min(m_fCamNoiseStrength + Time.deltaTime, 1);
 			m_fCamNoiseValue += Time.deltaTime * 2;
-			m_Camera.transform.rotation = m_qBaseCamRot * Quaternion.Euler((Mathf.PerlinNoise(m_fCamNoiseValue, 0) - 0.5f) * m_fCamNoiseStrength, (Mathf.PerlinNoise(0, m_fCamNoiseValue) - 0.5f) * m_fCamNoiseStrength, 0);
+			m_Camera.transform.rotation = m_qBaseCamRot * Quaternion.Euler((Mathf.PerlinNoise(m_fCamNoiseValue, 0) - 0.5f) * 2 * m_fCamNoiseStrength, (Mathf.PerlinNoise(0, m_fCamNoiseValue) - 0.5f) * 2 * m_fCamNoiseStrength, 0);
 		}
 
 		if (m_iMode == Mode_Influence && (m_iState == State_Aiming || m_iState == State_Shot))
