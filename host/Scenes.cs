@@ -181,6 +181,7 @@ public static class Scenes
 		game.m_ScreenPlacement = go.AddComponent<EZScreenPlacement>();
 		game.m_ScreenPlacement.renderCamera = camera2D;
 		game.m_HSController = go.AddComponent<HSController>();
+		game.m_HSController.m_szServerURL = Environment.GetEnvironmentVariable("HIGHSCORES_URL");
 		game.m_Player = Make("Player").transform;
 		var weapons = new[] { "Rifle", "Bow", "Grenade" }.Select(szWeapon => Make(szWeapon, game.m_Player).AddComponent<ZGWeapon>()).ToArray();
 		var speeds = new[] { 800f, 100, 40 };
@@ -235,7 +236,7 @@ public static class Scenes
 		name.AddComponent<UITextField>().spriteText = Label("control_text", "", name.transform);
 		game.m_SheetResults.SetActiveRecursively(false);
 		game.m_SheetAchievements = Sheet("SheetAchievements", "List", "ButtonBack=OnAchievementsBack");
-		game.m_SheetHighscores = Sheet("SheetHighscores", "List", "ButtonBack=OnHighscoresBack");
+		game.m_SheetHighscores = Sheet("SheetHighscores", "Title", "List", "ButtonBack=OnHighscoresBack", "ButtonSwitch=OnHighscoresSwitch");
 		game.m_SheetRate = Sheet("SheetRate", "ButtonRate=OnRateRate", "ButtonIgnore=OnRateIgnore");
 
 		game.m_ButtonMenu = Button("ButtonMenu", "OnMenu");

@@ -6,7 +6,7 @@ using Xunit;
 public class ShotTests
 {
 	// The rate prompt, which comes once from level 5 on, is taken as seen but where asked for.
-	static ZGGame Aiming(int iLevel, string szMainMenuHandler, string szConfirmation = null, bool bSeenRate = true)
+	internal static ZGGame Aiming(int iLevel, string szMainMenuHandler, string szConfirmation = null, bool bSeenRate = true)
 	{
 		var game = Play.Game(iLevel);
 		game.m_PlayerInfo.m_bSeenRate = bSeenRate;
@@ -14,7 +14,7 @@ public class ShotTests
 		return game;
 	}
 
-	static Vector3 Beside(ZGGame game)
+	internal static Vector3 Beside(ZGGame game)
 	{
 		return game.m_Zombie.transform.position + game.m_Camera.transform.rotation * new Vector3(5, 1, 0);
 	}

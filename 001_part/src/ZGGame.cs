@@ -1305,13 +1305,55 @@ public partial class ZGGame : DTMonoBehaviour
 			((SpriteText)m_SheetResults.transform.Find("Result").GetComponent(typeof(SpriteText))).Text = "Zombies: " + m_iZombies;
 		else if (iState == State_Highscores)
 		{
-			var szList = "";
-			var aScores = GetLocalScores(m_iMode);
-			for (var i = 0; aScores != null && i < aScores.length; i++)
-				szList += (i + 1) + ". " + aScores[i] + "\n";
-			((SpriteText)m_SheetHighscores.transform.Find("List").GetComponent(typeof(SpriteText))).Text = szList;
+			// Opened after posting, the sheet shows the posted mode; otherwise the mode played.
+			if (m_bDirectOnlineScore == false)
+				m_iHighscoreMode = m_iMode;
+			m_bDirectOnlineScore = false;
+			ShowHighscores();
 		}
 		ShowSheet();
+	}
+
+	/// <summary>
+	/// Lists the local or the online table of m_iHighscoreMode; the online one once the server
+	/// has answered.
+	/// </summary>
+	public virtual void ShowHighscores()
+	{
+		((SpriteText)m_SheetHighscores.transform.Find("Title").GetComponent(typeof(SpriteText))).Text = m_bHighscoreModeLocal ? "Local Highscores" : "Online Highscores";
+		var szList = "";
+		if (m_bHighscoreModeLocal)
+		{
+			var aScores = GetLocalScores(m_iHighscoreMode);
+			for (var i = 0; aScores != null && i < aScores.length; i++)
+				szList += (i + 1) + ". " + aScores[i] + "\n";
+		}
+		else
+		{
+			szList = "Loading...";
+			StartCoroutine(ShowOnlineScores());
+		}
+		((SpriteText)m_SheetHighscores.transform.Find("List").GetComponent(typeof(SpriteText))).Text = szList;
+	}
+
+	public virtual IEnumerator ShowOnlineScores()
+	{
+		var www = m_HSController.getScores(m_iHighscoreMode);
+		yield return www;
+
+		// The player may have switched back to the local table meanwhile.
+		if (m_bHighscoreModeLocal == true)
+			yield break;
+		var szList = "";
+		if (string.IsNullOrEmpty(www.error) == false)
+			szList = "There was an error reading the scores from the server.";
+		else
+		{
+			var aLines = www.text.Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+			for (var i = 0; i < aLines.Length; i++)
+				szList += (i + 1) + ". " + aLines[i].Replace('\t', ' ') + "\n";
+		}
+		((SpriteText)m_SheetHighscores.transform.Find("List").GetComponent(typeof(SpriteText))).Text = szList;
 	}
 
 	/// <summary>
@@ -1335,6 +1377,12 @@ public partial class ZGGame : DTMonoBehaviour
 	public virtual void OnHighscoresBack()
 	{
 		StartCoroutine(SetState(m_iPreviousState, true));
+	}
+
+	public virtual void OnHighscoresSwitch()
+	{
+		m_bHighscoreModeLocal = !m_bHighscoreModeLocal;
+		ShowHighscores();
 	}
 
 	/// <summary>

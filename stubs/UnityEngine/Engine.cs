@@ -190,7 +190,7 @@ namespace UnityEngine
 			if (m_Current is WaitForSeconds)
 				return Engine.s_dTime >= m_dWaitUntil;
 			if (m_Current is WWW www)
-				return www.isDone;
+				return www.WaitDone(Engine.Step);
 			if (m_Current is Coroutine inner)
 				return inner.m_bDone;
 			return true;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's PlayerPrefs and WWW: preferences kept in memory for the run,
-// and a web request made with .NET's HTTP client.
+// and a web GET request made with .NET's HTTP client, which fails on a refused connection or a
+// non-success status.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -46,8 +47,17 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone { get { return m_Request.IsCompleted; } }
 		public string error { get { return m_Request.IsFaulted ? m_Request.Exception.InnerException.Message : null; } }
+		public string text { get { return m_Request.IsCompletedSuccessfully ? m_Request.Result : ""; } }
+
+		/// <summary>
+		/// Frames run faster than real time, so a coroutine waiting on a request lets up to a
+		/// frame's step of real time pass for it, as a frame would in the engine.
+		/// </summary>
+		internal bool WaitDone(float fSeconds)
+		{
+			return ((IAsyncResult)m_Request).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(fSeconds));
+		}
 
 		public static string EscapeURL(string szText)
 		{
