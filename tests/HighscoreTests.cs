@@ -25,7 +25,7 @@ public class HighscoreTests
 	}
 
 	// An Eagle Eye run at the results: iKills headshots, then a miss.
-	static ZGGame Results(ZGGame game, int iKills, string szName)
+	static void Results(ZGGame game, int iKills, string szName)
 	{
 		for (var i = 0; i < iKills; i++)
 		{
@@ -40,7 +40,6 @@ public class HighscoreTests
 		Assert.Equal("Posting score...", Play.Text(game.m_SheetResults, "Message"));
 		for (var i = 0; i < 100 && Play.Text(game.m_SheetResults, "Message") == "Posting score..."; i++)
 			Engine.Frame();
-		return game;
 	}
 
 	[Fact]

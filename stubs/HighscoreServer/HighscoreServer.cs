@@ -29,24 +29,11 @@ public class HighscoreServer
 		Task.Run(Serve);
 	}
 
-	public virtual void Stop()
-	{
-		m_Listener.Close();
-	}
-
 	async Task Serve()
 	{
 		while (m_Listener.IsListening)
 		{
-			HttpListenerContext context;
-			try
-			{
-				context = await m_Listener.GetContextAsync();
-			}
-			catch (Exception)
-			{
-				return;
-			}
+			var context = await m_Listener.GetContextAsync();
 			var query = context.Request.QueryString;
 			var iStatus = 200;
 			var szAnswer = "";
