@@ -14,6 +14,7 @@ public static class Program
 		Engine.Output = szLine => Console.WriteLine("[" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "] " + szLine);
 		// A phone's screen: 480 x 320 pixels, 3 inches wide.
 		Screen.dpi = 160;
+		PlayerPrefs.UseFile(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.json");
 		Scenes.Register();
 		Engine.Load(args.Length > 0 ? args[0] : "ChartboostIntro");
 		string szLine;

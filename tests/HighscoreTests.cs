@@ -24,7 +24,12 @@ public class HighscoreTests
 		return "http://127.0.0.1:" + iPort;
 	}
 
-	// An Eagle Eye run at the results: iKills headshots, then a miss.
+	static bool Shows(ZGGame game, string szPath)
+	{
+		return game.m_SheetResults.transform.Find(szPath).gameObject.active;
+	}
+
+	// An Eagle Eye run at the results, which show no message: iKills headshots, then a miss.
 	static void Results(ZGGame game, int iKills, string szName)
 	{
 		for (var i = 0; i < iKills; i++)
@@ -35,6 +40,7 @@ public class HighscoreTests
 		Play.Shoot(game, ShotTests.Beside(game));
 		Engine.Run(1);
 		Assert.Equal(ZGGame.State_Results, game.m_iState);
+		Assert.False(Shows(game, "Message"));
 		Scenes.Type(szName);
 		Play.Press("OnResultsMenuPostScore");
 		Assert.Equal("Posting score...", Play.Text(game.m_SheetResults, "Message"));
@@ -54,8 +60,10 @@ public class HighscoreTests
 		Assert.Equal("Online Highscores", Play.Text(game.m_SheetHighscores, "Title"));
 		Assert.Equal("1. Ann 1\n", Play.Text(game.m_SheetHighscores, "List"));
 
+		// Back at the results, the posted score is not offered again, until the next run.
 		Play.Press("OnHighscoresBack");
 		Engine.Run(1);
+		Assert.False(Shows(game, "Name") || Shows(game, "ButtonPostScore") || Shows(game, "Message"));
 		Play.Press("OnResultsMenuRetry");
 		Engine.Run(10.6f);
 		Results(game, 2, "Bob");
@@ -70,12 +78,16 @@ public class HighscoreTests
 		game.m_HSController.m_szServerURL = "http://127.0.0.1:" + FreePort();
 		Results(game, 0, "Ann");
 		Assert.Equal("There was an error posting the score to the server.", Play.Text(game.m_SheetResults, "Message"));
-		Assert.False(game.m_SheetResults.transform.Find("ButtonPostScore").gameObject.active);
+		Assert.False(Shows(game, "ButtonPostScore"));
 		Engine.Run(3);
-		Assert.True(game.m_SheetResults.transform.Find("Name").gameObject.active);
-		Assert.True(game.m_SheetResults.transform.Find("ButtonPostScore").gameObject.active);
-		Assert.False(game.m_SheetResults.transform.Find("Message").gameObject.active);
+		Assert.True(Shows(game, "Name") && Shows(game, "ButtonPostScore"));
+		Assert.False(Shows(game, "Message"));
 		Assert.Equal(ZGGame.State_Results, game.m_iState);
+
+		// The next run's results show no error.
+		Play.Press("OnResultsMenuRetry");
+		Engine.Run(10.6f);
+		Results(game, 0, "Ann");
 	}
 
 	[Fact]

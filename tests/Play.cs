@@ -8,14 +8,14 @@ using UnityEngine;
 /// </summary>
 static class Play
 {
-	public static void Start(string szScene)
+	public static void Start(string szScene, string szPrefsFile = null)
 	{
 		foreach (var go in Engine.Objects)
 			Object.Destroy(go);
 		Engine.Lines.Clear();
 		Engine.Output = null;
 		Engine.Quit = false;
-		PlayerPrefs.DeleteAll();
+		PlayerPrefs.UseFile(szPrefsFile);
 		Scenes.Register();
 		if (szScene != null)
 			Engine.Load(szScene);

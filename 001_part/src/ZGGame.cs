@@ -1312,6 +1312,13 @@ public partial class ZGGame : DTMonoBehaviour
 			ShowHighscores();
 		}
 		ShowSheet();
+		// PostScore shows the message when it has one; a posted score is not offered again.
+		if (iState == State_Results)
+		{
+			m_SheetResults.transform.Find("Message").gameObject.SetActiveRecursively(false);
+			m_SheetResults.transform.Find("Name").gameObject.SetActiveRecursively(!m_bScorePosted);
+			m_SheetResults.transform.Find("ButtonPostScore").gameObject.SetActiveRecursively(!m_bScorePosted);
+		}
 	}
 
 	/// <summary>

@@ -1,9 +1,11 @@
-// Stand-in for the Unity engine's PlayerPrefs and WWW: preferences kept in memory for the run,
-// and a web GET request made with .NET's HTTP client, which fails on a refused connection or a
-// non-success status.
+// Stand-in for the Unity engine's PlayerPrefs and WWW: preferences kept in memory and, once a file
+// is named, in that file as JSON, as the engine keeps them on disk; and a web GET request made
+// with .NET's HTTP client, which fails on a refused connection or a non-success status.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -11,10 +13,28 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> s_Values = new Dictionary<string, string>();
+		static string s_szFile;
+
+		/// <summary>
+		/// Reads the values from the file, if it is there, in place of those held, and keeps them
+		/// in it from then on; with no file they are kept in memory only.
+		/// </summary>
+		public static void UseFile(string szFile)
+		{
+			s_szFile = szFile;
+			s_Values = szFile != null && File.Exists(szFile) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(szFile)) : new Dictionary<string, string>();
+		}
+
+		static void Write()
+		{
+			if (s_szFile != null)
+				File.WriteAllText(s_szFile, JsonSerializer.Serialize(s_Values));
+		}
 
 		public static void SetString(string szKey, string szValue)
 		{
 			s_Values[szKey] = szValue;
+			Write();
 		}
 
 		public static string GetString(string szKey)
@@ -25,11 +45,6 @@ namespace UnityEngine
 		public static bool HasKey(string szKey)
 		{
 			return s_Values.ContainsKey(szKey);
-		}
-
-		public static void DeleteAll()
-		{
-			s_Values.Clear();
 		}
 	}
 
