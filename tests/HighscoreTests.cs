@@ -44,8 +44,17 @@ public class HighscoreTests
 		Scenes.Type(szName);
 		Play.Press("OnResultsMenuPostScore");
 		Assert.Equal("Posting score...", Play.Text(game.m_SheetResults, "Message"));
-		for (var i = 0; i < 100 && Play.Text(game.m_SheetResults, "Message") == "Posting score..."; i++)
+		for (var i = 0; i < 500 && Play.Text(game.m_SheetResults, "Message") == "Posting score..."; i++)
 			Engine.Frame();
+	}
+
+	// The online table once its request has been answered; a frame gives a request up to a
+	// step of real time, which a slow answer can outlast.
+	static string Table(ZGGame game)
+	{
+		for (var i = 0; i < 500 && Play.Text(game.m_SheetHighscores, "List") == "Loading..."; i++)
+			Engine.Frame();
+		return Play.Text(game.m_SheetHighscores, "List");
 	}
 
 	[Fact]
@@ -58,7 +67,7 @@ public class HighscoreTests
 		Engine.Run(2);
 		Assert.Equal(ZGGame.State_Highscores, game.m_iState);
 		Assert.Equal("Online Highscores", Play.Text(game.m_SheetHighscores, "Title"));
-		Assert.Equal("1. Ann 1\n", Play.Text(game.m_SheetHighscores, "List"));
+		Assert.Equal("1. Ann 1\n", Table(game));
 
 		// Back at the results, the posted score is not offered again, until the next run.
 		Play.Press("OnHighscoresBack");
@@ -68,7 +77,7 @@ public class HighscoreTests
 		Engine.Run(10.6f);
 		Results(game, 2, "Bob");
 		Engine.Run(2);
-		Assert.Equal("1. Bob 2\n2. Ann 1\n", Play.Text(game.m_SheetHighscores, "List"));
+		Assert.Equal("1. Bob 2\n2. Ann 1\n", Table(game));
 	}
 
 	[Fact]
@@ -106,16 +115,14 @@ public class HighscoreTests
 
 		Play.Press("OnHighscoresSwitch");
 		Assert.Equal("Online Highscores", Play.Text(game.m_SheetHighscores, "Title"));
-		Engine.Run(1);
-		Assert.Equal("1. Cy 9\n", Play.Text(game.m_SheetHighscores, "List"));
+		Assert.Equal("1. Cy 9\n", Table(game));
 		Play.Press("OnHighscoresSwitch");
 		Assert.Equal("1. 4\n", Play.Text(game.m_SheetHighscores, "List"));
 
 		// A table that cannot be read says so.
 		game.m_HSController.m_szServerURL = "http://127.0.0.1:" + FreePort();
 		Play.Press("OnHighscoresSwitch");
-		Engine.Run(1);
-		Assert.Equal("There was an error reading the scores from the server.", Play.Text(game.m_SheetHighscores, "List"));
+		Assert.Equal("There was an error reading the scores from the server.", Table(game));
 	}
 
 	static IEnumerator PostAndRead(HSController hs, string szName, System.Action<string> onTable)
