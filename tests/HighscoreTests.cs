@@ -44,17 +44,21 @@ public class HighscoreTests
 		Scenes.Type(szName);
 		Play.Press("OnResultsMenuPostScore");
 		Assert.Equal("Posting score...", Play.Text(game.m_SheetResults, "Message"));
-		for (var i = 0; i < 500 && Play.Text(game.m_SheetResults, "Message") == "Posting score..."; i++)
-			Engine.Frame();
+		After(game.m_SheetResults, "Message", "Posting score...");
 	}
 
-	// The online table once its request has been answered; a frame gives a request up to a
-	// step of real time, which a slow answer can outlast.
+	// A label's text once its request has been answered; a frame gives a request up to a step
+	// of real time, which a slow answer can outlast.
+	static string After(GameObject sheet, string szPath, string szWaiting)
+	{
+		for (var i = 0; i < 500 && Play.Text(sheet, szPath) == szWaiting; i++)
+			Engine.Frame();
+		return Play.Text(sheet, szPath);
+	}
+
 	static string Table(ZGGame game)
 	{
-		for (var i = 0; i < 500 && Play.Text(game.m_SheetHighscores, "List") == "Loading..."; i++)
-			Engine.Frame();
-		return Play.Text(game.m_SheetHighscores, "List");
+		return After(game.m_SheetHighscores, "List", "Loading...");
 	}
 
 	[Fact]

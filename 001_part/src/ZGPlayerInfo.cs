@@ -54,6 +54,7 @@ public class ZGPlayerInfo
 			var value = field.GetValue(this);
 			PlayerPrefs.SetString(field.Name, value is Array ? string.Join(",", ((Array)value).Cast<object>()) : Convert.ToString(value, CultureInfo.InvariantCulture));
 		}
+		PlayerPrefs.Save();
 	}
 
 	public static ZGPlayerInfo Load()

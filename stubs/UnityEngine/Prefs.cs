@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's PlayerPrefs and WWW: preferences kept in memory and, once a file
-// is named, in that file as JSON, as the engine keeps them on disk; and a web GET request made
-// with .NET's HTTP client, which fails on a refused connection or a non-success status.
+// is named, written to it as JSON by Save, as the engine writes them to disk; and a web GET
+// request made with .NET's HTTP client, which fails on a refused connection or a non-success
+// status.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +17,8 @@ namespace UnityEngine
 		static string s_szFile;
 
 		/// <summary>
-		/// Reads the values from the file, if it is there, in place of those held, and keeps them
-		/// in it from then on; with no file they are kept in memory only.
+		/// Reads the values from the file, if it is there, in place of those held; Save writes
+		/// them to it from then on. With no file they are kept in memory only.
 		/// </summary>
 		public static void UseFile(string szFile)
 		{
@@ -25,7 +26,7 @@ namespace UnityEngine
 			s_Values = szFile != null && File.Exists(szFile) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(szFile)) : new Dictionary<string, string>();
 		}
 
-		static void Write()
+		public static void Save()
 		{
 			if (s_szFile != null)
 				File.WriteAllText(s_szFile, JsonSerializer.Serialize(s_Values));
@@ -34,7 +35,6 @@ namespace UnityEngine
 		public static void SetString(string szKey, string szValue)
 		{
 			s_Values[szKey] = szValue;
-			Write();
 		}
 
 		public static string GetString(string szKey)
