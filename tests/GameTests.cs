@@ -164,6 +164,8 @@ public class GameSearchTests
 		Engine.Run(10);
 		Assert.Same(game.m_Grenade, game.m_Weapon);
 		Assert.Equal("Grenade Training!", game.m_MessageBox.Text);
+		game.SetState(ZGGame.State_Searching);
+		Engine.Run(10);
 		game.m_PlayerInfo.m_iProgressionLevel = 8;
 		game.SetState(ZGGame.State_Searching);
 		Engine.Run(10);

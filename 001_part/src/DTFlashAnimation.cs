@@ -54,12 +54,12 @@ public class DTFlashAnimation : ScriptableObject
                 var index = 0;
                 keyFrame.m_fTime = UnityBuiltins.parseFloat(data[index++]);
 				
-				// A keyframe with more than five fields gets an object name and six numbers. Any
+				// A keyframe with more than seven fields gets an object name and six numbers. Any
 				// fields after that become event names. A keyframe with only a time keeps its
 				// defaults.
 				if ( index < length )
 				{
-	                if ( length > 5 )
+	                if ( length > 7 )
 	                {
 	                    keyFrame.m_szObjectName = data[index++];
 	

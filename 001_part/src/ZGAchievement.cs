@@ -142,9 +142,9 @@ public class ZGAchievement
     /// </summary>
     public static void Init()
     {
-        // Hints and both portal arrays are sized to Max so that indices 0 to 38 exist.
+        // All four arrays are sized to Max so that indices 0 to 38 exist.
         m_Hints = new UnityScript.Lang.Array(Max);
-        m_Rewards = new UnityScript.Lang.Array();
+        m_Rewards = new UnityScript.Lang.Array(Max);
         m_NGMedals = new UnityScript.Lang.Array(Max);
         m_KongStats = new UnityScript.Lang.Array(Max);
         // RuntimeServices.op_Addition joins a string and a number as text. With a count of 50,

@@ -264,7 +264,7 @@ public partial class ZGGame : DTMonoBehaviour
 								if (ZGGame.Hint_Grenade == m_iHint)
 								{
 									szTitle = "How To Play";
-									szHint = !m_bIsTouch ? ZGGame.GrenadeModeGrenades + " grenades.\n" + ZGGame.GrenadesPerKill + " grenade per kill.\n" + ZGGame.GrenadesPerKillPlus + " grenades per one-shot kill.\n\nTouch & hold on the left to aim.\nTouch & hold on the right to throw.\nTouch and hold to influence the grenade's trajectory." : ZGGame.GrenadeModeGrenades + " grenades.\n" + ZGGame.GrenadesPerKill + " grenade per kill.\n" + ZGGame.GrenadesPerKillPlus + " grenades per one-shot kill.\n\nTouch & hold on the left to aim.\nTouch & hold on the right to throw.\nTouch & hold to influence the trajectory.";
+									szHint = !m_bIsTouch ? ZGGame.GrenadeModeGrenades + " grenades.\n" + ZGGame.GrenadesPerKill + " grenade per kill.\n" + ZGGame.GrenadesPerKillPlus + " grenades per one-shot kill.\n\nClick and hold to aim.\nRelease to throw.\nClick and hold or use WASD/Arrows to influence the grenade's trajectory." : ZGGame.GrenadeModeGrenades + " grenades.\n" + ZGGame.GrenadesPerKill + " grenade per kill.\n" + ZGGame.GrenadesPerKillPlus + " grenades per one-shot kill.\n\nTouch & hold on the left to aim.\nTouch & hold on the right to throw.\nTouch & hold to influence the trajectory.";
 								}
 							}
 						}

@@ -72,10 +72,14 @@ public partial class ZGGame : DTMonoBehaviour {
 					if (hu.m_iMode == ZGGame.Mode_Progression)
 					{
 						// Every eighth level (7, 15, 23...) forces the grenade; the previous
-						// weapon is kept so it can be restored on the next non-grenade level.
+						// weapon is kept, unless the grenade is already held, so it can be
+						// restored on the next non-grenade level.
 						if (hu.m_PlayerInfo.m_iProgressionLevel % 8 == 7)
 						{
-							hu.m_PreGrenadeWeapon = hu.m_Weapon;
+							if (hu.m_Weapon != hu.m_Grenade)
+							{
+								hu.m_PreGrenadeWeapon = hu.m_Weapon;
+							}
 							hu.SetWeapon((ZGWeapon)hu.m_Grenade);
 							hl = true;
 							// The weapon was just set to the grenade, so these branches end in the

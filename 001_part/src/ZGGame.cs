@@ -263,10 +263,11 @@ public partial class ZGGame : DTMonoBehaviour
 		if (m_iMode == Mode_Progression)
 		{
 			// Every eighth progression level (7, 15, 23, ...) is a grenade level; the current
-			// weapon is saved to restore afterward.
+			// weapon is saved to restore afterward, unless a retry finds the grenade still held.
 			if (m_PlayerInfo.m_iProgressionLevel % 8 == 7)
 			{
-				m_PreGrenadeWeapon = m_Weapon;
+				if (m_Weapon != m_Grenade)
+					m_PreGrenadeWeapon = m_Weapon;
 				SetWeapon(m_Grenade);
 				bShowGrenadeMessage = true;
 
