@@ -5,35 +5,31 @@ using UnityEngine;
 
 public partial class ZGGame : DTMonoBehaviour
 {
-	internal sealed partial class ar : Boo.Lang.GenericGenerator<WaitForSeconds>
+	internal sealed partial class AfterShotGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
-		internal ZGGame es;
+		internal ZGGame self;
 
-		public ar(ZGGame self_)
+		public AfterShotGenerator(ZGGame self_)
 		{
-			es = self_;
+			self = self_;
 		}
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new at(es);
+			return new AfterShotEnumerator(self);
 		}
 
-		internal sealed partial class at : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed partial class AfterShotEnumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal AudioClip et;
+			internal AudioClip voiceClip;
 
-			internal string eu;
+			internal Color color;
 
-			internal float ev;
+			internal ZGGame self;
 
-			internal Color ew;
-
-			internal ZGGame ex;
-
-			public at(ZGGame self_)
+			public AfterShotEnumerator(ZGGame self_)
 			{
-				ex = self_;
+				self = self_;
 			}
 
 			/// <summary>
@@ -47,40 +43,38 @@ public partial class ZGGame : DTMonoBehaviour
 				case 1:
 					return false;
 				case 2:
-					if (ex.m_iMode == ZGGame.Mode_Progression)
+					if (self.m_iMode == ZGGame.Mode_Progression)
 					{
 						// In the campaign the ending follows once the done voice has finished,
 						// plus half a second of slack.
-						return Yield(3, new WaitForSeconds(et.length + 0.5f));
+						return Yield(3, new WaitForSeconds(voiceClip.length + 0.5f));
 					}
 					// Clearing the posted flag first lets PostLocalScore send this score, and
 					// saving before the state change keeps results and saved data in step.
-					ex.m_bScorePosted = false;
-					ex.PostLocalScore();
-					ex.SavePlayerInfo();
-					ex.SetState(ZGGame.State_Results);
+					self.m_bScorePosted = false;
+					self.PostLocalScore();
+					self.SavePlayerInfo();
+					self.SetState(ZGGame.State_Results);
 					return Finish();
 				case 3:
-					ex.m_BlackScreen.SetActiveRecursively(true);
+					self.m_BlackScreen.SetActiveRecursively(true);
 					// Alpha is forced to zero before the fade so the black screen always fades in
 					// from fully clear.
-					ev = 0;
-					ew = ex.m_BlackScreen.renderer.material.color;
-					ew.a = ev;
-					ex.m_BlackScreen.renderer.material.color = ew;
-					iTween.FadeTo(ex.m_BlackScreen, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
+					color = self.m_BlackScreen.renderer.material.color;
+					color.a = 0;
+					self.m_BlackScreen.renderer.material.color = color;
+					iTween.FadeTo(self.m_BlackScreen, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
 					return Yield(4, new WaitForSeconds(0.5f));
 				case 4:
-					ex.m_LoadingLabel.SetActiveRecursively(true);
+					self.m_LoadingLabel.SetActiveRecursively(true);
 					return Yield(5, new WaitForSeconds(0.2f));
 				case 5:
 					// The ending flags are saved before LoadLevel, because loading the scene tears
 					// down this object and the sequence.
-					ex.m_PlayerInfo.m_bSeenEnding = true;
-					ex.m_PlayerInfo.m_bEverSeenEnding = true;
-					ex.SavePlayerInfo();
-					eu = "Ending";
-					Application.LoadLevel(eu);
+					self.m_PlayerInfo.m_bSeenEnding = true;
+					self.m_PlayerInfo.m_bEverSeenEnding = true;
+					self.SavePlayerInfo();
+					Application.LoadLevel("Ending");
 					return Finish();
 				case 6:
 				case 7:
@@ -88,24 +82,24 @@ public partial class ZGGame : DTMonoBehaviour
 				case 9:
 					// The rating prompt appears only once, from level five onward; the HUD labels
 					// are hidden first so they do not show behind it.
-					if (ex.m_PlayerInfo.m_iProgressionLevel >= 5 && !ex.m_PlayerInfo.m_bSeenRate)
+					if (self.m_PlayerInfo.m_iProgressionLevel >= 5 && !self.m_PlayerInfo.m_bSeenRate)
 					{
-						ex.m_PlayerInfo.m_bSeenRate = true;
-						ex.m_DistanceLabel.gameObject.SetActiveRecursively(false);
-						ex.m_DistanceText.gameObject.SetActiveRecursively(false);
-						ex.m_WindLabel.gameObject.SetActiveRecursively(false);
-						ex.m_WindIndicator.gameObject.SetActiveRecursively(false);
-						ex.m_WindText.gameObject.SetActiveRecursively(false);
-						ex.SetState(ZGGame.State_Rate);
+						self.m_PlayerInfo.m_bSeenRate = true;
+						self.m_DistanceLabel.gameObject.SetActiveRecursively(false);
+						self.m_DistanceText.gameObject.SetActiveRecursively(false);
+						self.m_WindLabel.gameObject.SetActiveRecursively(false);
+						self.m_WindIndicator.gameObject.SetActiveRecursively(false);
+						self.m_WindText.gameObject.SetActiveRecursively(false);
+						self.SetState(ZGGame.State_Rate);
 					}
 					else
 					{
-						ex.SetState(ZGGame.State_Searching);
+						self.SetState(ZGGame.State_Searching);
 					}
 					return FinishTurn();
 				case 10:
-					ex.SetState(ZGGame.State_Aiming);
-					ex.GoToNextBodyPart();
+					self.SetState(ZGGame.State_Aiming);
+					self.GoToNextBodyPart();
 					return FinishTurn();
 				default:
 					return Begin();
@@ -115,99 +109,99 @@ public partial class ZGGame : DTMonoBehaviour
 			private bool Begin()
 			{
 				// Cleared on every run so a clip from an earlier shot never sets a wait.
-				et = null;
-				ex.SavePlayerInfo();
-				if (ex.IsModeDone())
+				voiceClip = null;
+				self.SavePlayerInfo();
+				if (self.IsModeDone())
 				{
-					et = ex.PlayVoiceSound(ex.m_DoneVoices);
-					ex.m_Weapon.SetState(ZGWeapon.State_Holstered);
-					ex.ShowHud(false);
+					voiceClip = self.PlayVoiceSound(self.m_DoneVoices);
+					self.m_Weapon.SetState(ZGWeapon.State_Holstered);
+					self.ShowHud(false);
 					return Yield(2, new WaitForSeconds(0.5f));
 				}
-				if (ex.m_bZombieKilled)
+				if (self.m_bZombieKilled)
 				{
-					if (ex.m_iMode == ZGGame.Mode_Progression)
+					if (self.m_iMode == ZGGame.Mode_Progression)
 					{
 						// Each unlock message appears only when the mode is unlocked now and its
 						// earlier flag was clear, so it shows once per newly unlocked mode.
-						if (ex.IsGameModeUnlocked(ZGGame.Mode_LimitedAmmo) && !ex.m_bWasLimitedAmmoUnlocked)
+						if (self.IsGameModeUnlocked(ZGGame.Mode_LimitedAmmo) && !self.m_bWasLimitedAmmoUnlocked)
 						{
-							ex.ShowMessageBox("Challenge Unlocked!\nLimited Ammo");
+							self.ShowMessageBox("Challenge Unlocked!\nLimited Ammo");
 						}
-						if (ex.IsGameModeUnlocked(ZGGame.Mode_BodyParts) && !ex.m_bWasBodyPartsUnlocked)
+						if (self.IsGameModeUnlocked(ZGGame.Mode_BodyParts) && !self.m_bWasBodyPartsUnlocked)
 						{
-							ex.ShowMessageBox("Challenge Unlocked!\nBody Parts");
+							self.ShowMessageBox("Challenge Unlocked!\nBody Parts");
 						}
-						if (ex.IsGameModeUnlocked(ZGGame.Mode_Influence) && !ex.m_bWasInfluenceUnlocked)
+						if (self.IsGameModeUnlocked(ZGGame.Mode_Influence) && !self.m_bWasInfluenceUnlocked)
 						{
-							ex.ShowMessageBox("Challenge Unlocked!\nHurricane");
+							self.ShowMessageBox("Challenge Unlocked!\nHurricane");
 						}
-						if (ex.IsGameModeUnlocked(ZGGame.Mode_Hardcore) && !ex.m_bWasHardcoreUnlocked)
+						if (self.IsGameModeUnlocked(ZGGame.Mode_Hardcore) && !self.m_bWasHardcoreUnlocked)
 						{
-							ex.ShowMessageBox("Challenge Unlocked!\nSurvival");
+							self.ShowMessageBox("Challenge Unlocked!\nSurvival");
 						}
-						if (ex.IsGameModeUnlocked(ZGGame.Mode_HeadShots) && !ex.m_bWasHeadshotsUnlocked)
+						if (self.IsGameModeUnlocked(ZGGame.Mode_HeadShots) && !self.m_bWasHeadshotsUnlocked)
 						{
-							ex.ShowMessageBox("Challenge Unlocked!\nEagle Eye");
+							self.ShowMessageBox("Challenge Unlocked!\nEagle Eye");
 						}
-						if (ex.IsGameModeUnlocked(ZGGame.Mode_Grenade) && !ex.m_bWasGrenadeUnlocked)
+						if (self.IsGameModeUnlocked(ZGGame.Mode_Grenade) && !self.m_bWasGrenadeUnlocked)
 						{
-							ex.ShowMessageBox("Challenge Unlocked!\nGrenade");
+							self.ShowMessageBox("Challenge Unlocked!\nGrenade");
 						}
 						// Achievements are checked after the unlock messages, and player info is
 						// saved again so any change they make is kept.
-						ex.CheckAchievements();
-						ex.SavePlayerInfo();
-						if (ex.m_Weapon == ex.m_Grenade)
+						self.CheckAchievements();
+						self.SavePlayerInfo();
+						if (self.m_Weapon == self.m_Grenade)
 						{
-							et = ex.PlayVoiceSound(ex.m_GrenadeHitVoices);
+							voiceClip = self.PlayVoiceSound(self.m_GrenadeHitVoices);
 						}
 						else
 						{
-							et = ex.PlayVoiceSound(ex.m_HitVoices);
+							voiceClip = self.PlayVoiceSound(self.m_HitVoices);
 						}
 						// Waits for the voice line plus half a second, but never less than one
 						// second, e.g. a 0.3 s clip still waits 1 s.
-						return Yield(6, new WaitForSeconds(Mathf.Max(et.length + 0.5f, 1f)));
+						return Yield(6, new WaitForSeconds(Mathf.Max(voiceClip.length + 0.5f, 1f)));
 					}
-					if (ex.m_iMode == ZGGame.Mode_LimitedAmmo)
+					if (self.m_iMode == ZGGame.Mode_LimitedAmmo)
 					{
-						et = ex.PlayVoiceSound(ex.m_HitVoices);
-						return Yield(7, new WaitForSeconds(Mathf.Max(et.length + 0.5f, 1f)));
+						voiceClip = self.PlayVoiceSound(self.m_HitVoices);
+						return Yield(7, new WaitForSeconds(Mathf.Max(voiceClip.length + 0.5f, 1f)));
 					}
-					if (ex.m_iMode == ZGGame.Mode_BodyParts)
+					if (self.m_iMode == ZGGame.Mode_BodyParts)
 					{
-						if (ex.m_bZombieHit)
+						if (self.m_bZombieHit)
 						{
-							ex.m_bFirstBodyPartsHit = true;
-							et = ex.PlayVoiceSound(ex.m_BodyPartsHitVoices);
+							self.m_bFirstBodyPartsHit = true;
+							voiceClip = self.PlayVoiceSound(self.m_BodyPartsHitVoices);
 						}
-						else if (ex.m_bForceMissVoice || UnityEngine.Random.value < 0.25f)
+						else if (self.m_bForceMissVoice || UnityEngine.Random.value < 0.25f)
 						{
-							ex.PlayVoiceSound(ex.m_BodyPartsMissVoices);
-							ex.m_bForceMissVoice = false;
+							self.PlayVoiceSound(self.m_BodyPartsMissVoices);
+							self.m_bForceMissVoice = false;
 						}
-						// Only the hit branch sets et; without it the wait is the one-second minimum.
-						return Yield(8, new WaitForSeconds(Mathf.Max((et != null ? et.length : 0) + 0.5f, 1f)));
+						// Only the hit branch sets voiceClip; without it the wait is the one-second minimum.
+						return Yield(8, new WaitForSeconds(Mathf.Max((voiceClip != null ? voiceClip.length : 0) + 0.5f, 1f)));
 					}
-					et = ex.PlayVoiceSound(ex.m_HitVoices);
-					return Yield(9, new WaitForSeconds(Mathf.Max(et.length + 0.5f, 1f)));
+					voiceClip = self.PlayVoiceSound(self.m_HitVoices);
+					return Yield(9, new WaitForSeconds(Mathf.Max(voiceClip.length + 0.5f, 1f)));
 				}
 				// A hit that did not kill keeps the same zombie and moves aiming to the next body
 				// part.
-				if (ex.m_bZombieHit)
+				if (self.m_bZombieHit)
 				{
-					et = ex.PlayVoiceSound(ex.m_BodyPartsHitVoices);
-					return Yield(10, new WaitForSeconds(Mathf.Max(et.length + 0.5f, 1f)));
+					voiceClip = self.PlayVoiceSound(self.m_BodyPartsHitVoices);
+					return Yield(10, new WaitForSeconds(Mathf.Max(voiceClip.length + 0.5f, 1f)));
 				}
 				// Miss voices play about a quarter of the time unless a forced miss voice is
 				// pending, and the force flag is cleared once it has been used.
-				if (ex.m_bForceMissVoice || UnityEngine.Random.value < 0.25f)
+				if (self.m_bForceMissVoice || UnityEngine.Random.value < 0.25f)
 				{
-					ex.PlayVoiceSound((ex.m_iMode != Mode_BodyParts) ? ((!(ex.m_Weapon == ex.m_Grenade)) ? ex.m_MissVoices : ex.m_GrenadeMissVoices) : ex.m_BodyPartsMissVoices);
-					ex.m_bForceMissVoice = false;
+					self.PlayVoiceSound((self.m_iMode != Mode_BodyParts) ? ((!(self.m_Weapon == self.m_Grenade)) ? self.m_MissVoices : self.m_GrenadeMissVoices) : self.m_BodyPartsMissVoices);
+					self.m_bForceMissVoice = false;
 				}
-				ex.SetState(State_Aiming);
+				self.SetState(State_Aiming);
 				return FinishTurn();
 			}
 
@@ -217,9 +211,9 @@ public partial class ZGGame : DTMonoBehaviour
 			/// </summary>
 			private bool FinishTurn()
 			{
-				if (ex.m_iState == ZGGame.State_Aiming)
+				if (self.m_iState == ZGGame.State_Aiming)
 				{
-					ex.ShowHud(true);
+					self.ShowHud(true);
 				}
 				return Finish();
 			}

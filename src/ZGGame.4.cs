@@ -4,99 +4,89 @@ using UnityEngine;
 using Boo.Lang;
 
 public partial class ZGGame : DTMonoBehaviour {
-	internal sealed partial class bc : GenericGenerator<WaitForSeconds> {
-		internal ZGGame hb;
+	internal sealed partial class StartSearchZombieGenerator : GenericGenerator<WaitForSeconds> {
+		internal ZGGame self;
 
-		public bc(ZGGame self_)
+		public StartSearchZombieGenerator(ZGGame self_)
 		{
-			hb = self_;
+			self = self_;
 		}
 
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new bd(hb);
+			return new StartSearchZombieEnumerator(self);
 		}
 
-		internal sealed partial class bd : GenericGeneratorEnumerator<WaitForSeconds> {
-			internal int hc;
-			internal float hd, he, hf, hg, hh, hi, hj;
-			internal bool hk, hl, hm, hn;
-			internal float ho, hp, hq;
-			internal iTween.EaseType hr;
-			internal float hs;
-			internal Vector3 ht;
-			internal ZGGame hu;
+		internal sealed partial class StartSearchZombieEnumerator : GenericGeneratorEnumerator<WaitForSeconds> {
+			internal float fLevelRatio, fWindLevelRatio, fMinDistance, fMaxDistance, fDistanceRatio, fMinWind, fMaxWind;
+			internal bool bNeedNewZombie, bShowGrenadeMessage, bDifficultLevel, bRandomLeft;
+			internal float fAngle, fTargetFOV, fZoomOutTime;
+			internal iTween.EaseType easeType;
+			internal Vector3 vZombiePos;
+			internal ZGGame self;
 
-			public bd(ZGGame self_)
+			public StartSearchZombieEnumerator(ZGGame self_)
 			{
-				hu = self_;
+				self = self_;
 			}
 
 			public override bool MoveNext()
 			{
 				if (_state == 0)
 				{
-					hc = default(int);
-					hd = default(float);
-					he = default(float);
-					hf = default(float);
-					hg = default(float);
-					hh = default(float);
-					hi = default(float);
-					hj = default(float);
-					hu.ShowHud(false);
+					self.ShowHud(false);
 					// Waits for the current voice line to finish plus half a second, so the new
 					// search or zombie voice does not cut it off.
-					if (hu.m_VoiceSoundSource.isPlaying)
+					if (self.m_VoiceSoundSource.isPlaying)
 					{
 						// Resumes at state 2, which shares the spawn setup with the first pass.
-						return Yield(2, new WaitForSeconds(hu.m_VoiceSoundSource.clip.length - hu.m_VoiceSoundSource.time + 0.5f));
+						return Yield(2, new WaitForSeconds(self.m_VoiceSoundSource.clip.length - self.m_VoiceSoundSource.time + 0.5f));
 					}
 				}
 				if (_state == 0 || _state == 2)
 				{
-					hk = hu.m_bFirstGameModeZombie && hu.m_Zombie != null;
-					if (hk)
+					bNeedNewZombie = self.m_bFirstGameModeZombie && self.m_Zombie != null;
+					if (bNeedNewZombie)
 					{
-						hu.PlayVoiceSound(hu.m_NewZombieVoices);
+						self.PlayVoiceSound(self.m_NewZombieVoices);
 					}
 					else
 					{
-						if (hu.m_bForceSearchVoice || UnityEngine.Random.value < 0.75f)
+						if (self.m_bForceSearchVoice || UnityEngine.Random.value < 0.75f)
 						{
-							hu.PlayVoiceSound(hu.m_SearchVoices);
-							hu.m_bForceSearchVoice = false;
+							self.PlayVoiceSound(self.m_SearchVoices);
+							self.m_bForceSearchVoice = false;
 						}
 					}
-					hl = false;
-					if (hu.m_iMode == ZGGame.Mode_Progression)
+					bShowGrenadeMessage = false;
+					if (self.m_iMode == ZGGame.Mode_Progression)
 					{
 						// Every eighth level (7, 15, 23...) forces the grenade; the previous
 						// weapon is kept, unless the grenade is already held, so it can be
 						// restored on the next non-grenade level.
-						if (hu.m_PlayerInfo.m_iProgressionLevel % 8 == 7)
+						if (self.m_PlayerInfo.m_iProgressionLevel % 8 == 7)
 						{
-							if (hu.m_Weapon != hu.m_Grenade)
+							if (self.m_Weapon != self.m_Grenade)
 							{
-								hu.m_PreGrenadeWeapon = hu.m_Weapon;
+								self.m_PreGrenadeWeapon = self.m_Weapon;
 							}
-							hu.SetWeapon((ZGWeapon)hu.m_Grenade);
-							hl = true;
+							self.SetWeapon(self.m_Grenade);
+							bShowGrenadeMessage = true;
 							// The weapon was just set to the grenade, so these branches end in the
 							// grenade parameters unless SetWeapon chose otherwise.
-							if (hu.m_Weapon == hu.m_Rifle)
+							if (self.m_Weapon == self.m_Rifle)
 							{
-								hu.SetGameplayParams(hu.m_GameplayParams[hu.m_iMode]);
+								self.SetGameplayParams(self.m_GameplayParams[self.m_iMode]);
 							}
 							else
 							{
-								if (hu.m_Weapon == hu.m_Bow)
+								if (self.m_Weapon == self.m_Bow)
 								{
-									hu.SetGameplayParams(hu.m_GameplayParamsBow[hu.m_iMode]);
+									self.SetGameplayParams(self.m_GameplayParamsBow[self.m_iMode]);
 								}
 								else
 								{
-									hu.SetGameplayParams(hu.m_GameplayParamsGrenade);
+									self.SetGameplayParams(self.m_GameplayParamsGrenade);
 								}
 							}
 						}
@@ -104,22 +94,22 @@ public partial class ZGGame : DTMonoBehaviour {
 						{
 							// Leaving a grenade level restores the weapon that was held before it,
 							// with the matching gameplay parameters.
-							if (hu.m_Weapon == hu.m_Grenade)
+							if (self.m_Weapon == self.m_Grenade)
 							{
-								hu.SetWeapon(hu.m_PreGrenadeWeapon);
-								if (hu.m_Weapon == hu.m_Rifle)
+								self.SetWeapon(self.m_PreGrenadeWeapon);
+								if (self.m_Weapon == self.m_Rifle)
 								{
-									hu.SetGameplayParams(hu.m_GameplayParams[hu.m_iMode]);
+									self.SetGameplayParams(self.m_GameplayParams[self.m_iMode]);
 								}
 								else
 								{
-									if (hu.m_Weapon == hu.m_Bow)
+									if (self.m_Weapon == self.m_Bow)
 									{
-										hu.SetGameplayParams(hu.m_GameplayParamsBow[hu.m_iMode]);
+										self.SetGameplayParams(self.m_GameplayParamsBow[self.m_iMode]);
 									}
 									else
 									{
-										hu.SetGameplayParams(hu.m_GameplayParamsGrenade);
+										self.SetGameplayParams(self.m_GameplayParamsGrenade);
 									}
 								}
 							}
@@ -127,37 +117,37 @@ public partial class ZGGame : DTMonoBehaviour {
 					}
 					// The new spawn angle is always 90 to 180 degrees away from the previous one,
 					// on either side, so consecutive enemies never appear in the same direction.
-					hu.m_fSpawnAngle = UnityEngine.Random.value <= 0.5f ? UnityEngine.Random.Range(hu.m_fSpawnAngle + 90, hu.m_fSpawnAngle + 180) : UnityEngine.Random.Range(hu.m_fSpawnAngle - 180, hu.m_fSpawnAngle - 90);
-					if (hu.m_iMode == ZGGame.Mode_Progression)
+					self.m_fSpawnAngle = UnityEngine.Random.value <= 0.5f ? UnityEngine.Random.Range(self.m_fSpawnAngle + 90, self.m_fSpawnAngle + 180) : UnityEngine.Random.Range(self.m_fSpawnAngle - 180, self.m_fSpawnAngle - 90);
+					if (self.m_iMode == ZGGame.Mode_Progression)
 					{
 						// Once a level has spawn parameters they are reused until the flag is
 						// cleared, so a retried level keeps the same distance, wind strength and
 						// wind angle.
-						if (hu.m_PlayerInfo.m_bHasPreviousSpawnParams)
+						if (self.m_PlayerInfo.m_bHasPreviousSpawnParams)
 						{
-							hu.m_fSpawnDistance = hu.m_PlayerInfo.m_fSpawnDistance;
-							hu.m_fWindStrength = hu.m_PlayerInfo.m_fWindStrength;
+							self.m_fSpawnDistance = self.m_PlayerInfo.m_fSpawnDistance;
+							self.m_fWindStrength = self.m_PlayerInfo.m_fWindStrength;
 						}
 						else
 						{
-							hm = hu.m_PlayerInfo.m_iProgressionLevel % 5 == 0;
-							if (hm)
+							bDifficultLevel = self.m_PlayerInfo.m_iProgressionLevel % 5 == 0;
+							if (bDifficultLevel)
 							{
 								// On every fifth level the difficulty curve is steeper (squared
 								// rather than 1.5 power) and the random floor is half of the range
 								// rather than a quarter. Example: level 10 of 40 levels gives
 								// 10*1.5/40 = 0.375, then 1-(0.625^2) = 0.61 for distance, and
 								// 1-(0.39^3) = 0.94 for wind.
-								hd = Mathf.Min(Mathf.Min(hu.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1) * 1.5f / ZGGame.NbProgressionLevels, 1.0f);
-								hd = 1 - Mathf.Pow(1 - hd, 2);
-								he = 1 - Mathf.Pow(1 - hd, 3);
-								hf = hu.m_fMinSpawnDistance + hd * (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance) * 0.5f;
-								hg = hu.m_fMinSpawnDistance + hd * (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance);
-								hu.m_fSpawnDistance = UnityEngine.Random.Range(hf, hg);
-								hh = ((hu.m_fSpawnDistance - hu.m_fMinSpawnDistance) / (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance));
-								hi = hu.m_fMinWindStrength + he * (hu.m_fMaxWindStrength - hu.m_fMinWindStrength) * 0.5f;
-								hj = hu.m_fMinWindStrength + he * (hu.m_fMaxWindStrength - hu.m_fMinWindStrength);
-								hu.m_fWindStrength = UnityEngine.Random.Range(hi, hj);
+								fLevelRatio = Mathf.Min(Mathf.Min(self.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1) * 1.5f / ZGGame.NbProgressionLevels, 1.0f);
+								fLevelRatio = 1 - Mathf.Pow(1 - fLevelRatio, 2);
+								fWindLevelRatio = 1 - Mathf.Pow(1 - fLevelRatio, 3);
+								fMinDistance = self.m_fMinSpawnDistance + fLevelRatio * (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance) * 0.5f;
+								fMaxDistance = self.m_fMinSpawnDistance + fLevelRatio * (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance);
+								self.m_fSpawnDistance = UnityEngine.Random.Range(fMinDistance, fMaxDistance);
+								fDistanceRatio = ((self.m_fSpawnDistance - self.m_fMinSpawnDistance) / (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance));
+								fMinWind = self.m_fMinWindStrength + fWindLevelRatio * (self.m_fMaxWindStrength - self.m_fMinWindStrength) * 0.5f;
+								fMaxWind = self.m_fMinWindStrength + fWindLevelRatio * (self.m_fMaxWindStrength - self.m_fMinWindStrength);
+								self.m_fWindStrength = UnityEngine.Random.Range(fMinWind, fMaxWind);
 							}
 							else
 							{
@@ -166,90 +156,89 @@ public partial class ZGGame : DTMonoBehaviour {
 								// widens with level. Example: level 10 of 40 gives 0.375, then
 								// 1-(0.625^1.5) = 0.51, so distance lies between min+0.13 and
 								// min+0.51 of the span.
-								hd = Mathf.Min(Mathf.Min(hu.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1) * 1.5f / ZGGame.NbProgressionLevels, 1.0f);
-								hd = 1 - Mathf.Pow(1 - hd, 1.5f);
-								he = 1 - Mathf.Pow(1 - hd, 2);
-								hf = hu.m_fMinSpawnDistance + hd * (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance) * 0.25f;
-								hg = hu.m_fMinSpawnDistance + hd * (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance);
-								hu.m_fSpawnDistance = UnityEngine.Random.Range(hf, hg);
-								hh = ((hu.m_fSpawnDistance - hu.m_fMinSpawnDistance) / (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance));
-								hi = hu.m_fMinWindStrength + he * (hu.m_fMaxWindStrength - hu.m_fMinWindStrength) * 0.25f;
-								hj = hu.m_fMinWindStrength + he * (hu.m_fMaxWindStrength - hu.m_fMinWindStrength);
-								hu.m_fWindStrength = UnityEngine.Random.Range(hi, hj);
+								fLevelRatio = Mathf.Min(Mathf.Min(self.m_PlayerInfo.m_iProgressionLevel, ZGGame.NbProgressionLevels - 1) * 1.5f / ZGGame.NbProgressionLevels, 1.0f);
+								fLevelRatio = 1 - Mathf.Pow(1 - fLevelRatio, 1.5f);
+								fWindLevelRatio = 1 - Mathf.Pow(1 - fLevelRatio, 2);
+								fMinDistance = self.m_fMinSpawnDistance + fLevelRatio * (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance) * 0.25f;
+								fMaxDistance = self.m_fMinSpawnDistance + fLevelRatio * (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance);
+								self.m_fSpawnDistance = UnityEngine.Random.Range(fMinDistance, fMaxDistance);
+								fDistanceRatio = ((self.m_fSpawnDistance - self.m_fMinSpawnDistance) / (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance));
+								fMinWind = self.m_fMinWindStrength + fWindLevelRatio * (self.m_fMaxWindStrength - self.m_fMinWindStrength) * 0.25f;
+								fMaxWind = self.m_fMinWindStrength + fWindLevelRatio * (self.m_fMaxWindStrength - self.m_fMinWindStrength);
+								self.m_fWindStrength = UnityEngine.Random.Range(fMinWind, fMaxWind);
 							}
 							// These are stored on the player info so the next attempt at this
 							// level can restore them; the flag itself is set only after the wind
 							// angle is also stored.
-							hu.m_PlayerInfo.m_fSpawnDistance = hu.m_fSpawnDistance;
-							hu.m_PlayerInfo.m_fWindStrength = hu.m_fWindStrength;
+							self.m_PlayerInfo.m_fSpawnDistance = self.m_fSpawnDistance;
+							self.m_PlayerInfo.m_fWindStrength = self.m_fWindStrength;
 						}
 					}
 					else
 					{
-						if (hu.m_iMode == ZGGame.Mode_Influence)
+						if (self.m_iMode == ZGGame.Mode_Influence)
 						{
-							hu.m_fSpawnDistance = UnityEngine.Random.Range(hu.m_fMinSpawnDistance, hu.m_fMaxSpawnDistance);
-							hu.m_fVaryingWindAngleSpeed = Mathf.Lerp(hu.m_fMinVaryingWindAngleSpeed, hu.m_fMaxVaryingWindAngleSpeed, (float)hu.m_iInfluenceLevel / ZGGame.NbInfluenceLevels);
-							hu.m_fVaryingWindStrengthSpeed = Mathf.Lerp(hu.m_fMinVaryingWindStrengthSpeed, hu.m_fMaxVaryingWindStrengthSpeed, (float)hu.m_iInfluenceLevel / ZGGame.NbInfluenceLevels);
+							self.m_fSpawnDistance = UnityEngine.Random.Range(self.m_fMinSpawnDistance, self.m_fMaxSpawnDistance);
+							self.m_fVaryingWindAngleSpeed = Mathf.Lerp(self.m_fMinVaryingWindAngleSpeed, self.m_fMaxVaryingWindAngleSpeed, (float)self.m_iInfluenceLevel / ZGGame.NbInfluenceLevels);
+							self.m_fVaryingWindStrengthSpeed = Mathf.Lerp(self.m_fMinVaryingWindStrengthSpeed, self.m_fMaxVaryingWindStrengthSpeed, (float)self.m_iInfluenceLevel / ZGGame.NbInfluenceLevels);
 							// A random offset into the Perlin noise gives each enemy a different
 							// starting point in the varying wind; PerlinNoise returns roughly
 							// 0..1, which scales the strength between min and max.
-							hu.m_fVaryingWindStrengthValue = UnityEngine.Random.value * 9999 * hu.m_fVaryingWindStrengthSpeed;
-							hu.m_fWindStrength = hu.m_fMinWindStrength + Mathf.PerlinNoise(hu.m_fVaryingWindStrengthValue, 0) * (hu.m_fMaxWindStrength - hu.m_fMinWindStrength);
+							self.m_fVaryingWindStrengthValue = UnityEngine.Random.value * 9999 * self.m_fVaryingWindStrengthSpeed;
+							self.m_fWindStrength = self.m_fMinWindStrength + Mathf.PerlinNoise(self.m_fVaryingWindStrengthValue, 0) * (self.m_fMaxWindStrength - self.m_fMinWindStrength);
 						}
 						else
 						{
-							hu.m_fSpawnDistance = UnityEngine.Random.Range(hu.m_fMinSpawnDistance, hu.m_fMaxSpawnDistance);
-							hu.m_fWindStrength = UnityEngine.Random.Range(hu.m_fMinWindStrength, hu.m_fMaxWindStrength);
+							self.m_fSpawnDistance = UnityEngine.Random.Range(self.m_fMinSpawnDistance, self.m_fMaxSpawnDistance);
+							self.m_fWindStrength = UnityEngine.Random.Range(self.m_fMinWindStrength, self.m_fMaxWindStrength);
 						}
 					}
 					// Wind strength is rounded to a whole number; the HUD treats zero as "None"
 					// and hides the indicator, so rounding can turn a small wind into no wind at
 					// all.
-					hu.m_fWindStrength = Mathf.RoundToInt(hu.m_fWindStrength);
-					hu.m_fLastWindAngle = hu.m_fWindAngle;
-					if (hu.m_iMode == ZGGame.Mode_Progression)
+					self.m_fWindStrength = Mathf.RoundToInt(self.m_fWindStrength);
+					self.m_fLastWindAngle = self.m_fWindAngle;
+					if (self.m_iMode == ZGGame.Mode_Progression)
 					{
-						if (hu.m_PlayerInfo.m_bHasPreviousSpawnParams)
+						if (self.m_PlayerInfo.m_bHasPreviousSpawnParams)
 						{
-							hu.m_fWindAngle = hu.m_PlayerInfo.m_fWindAngle;
+							self.m_fWindAngle = self.m_PlayerInfo.m_fWindAngle;
 						}
 						else
 						{
-							hu.m_fWindAngle = UnityEngine.Random.value * 360;
-							hu.m_PlayerInfo.m_fWindAngle = hu.m_fWindAngle;
+							self.m_fWindAngle = UnityEngine.Random.value * 360;
+							self.m_PlayerInfo.m_fWindAngle = self.m_fWindAngle;
 						}
 					}
-					else if (hu.m_iMode == ZGGame.Mode_Influence)
+					else if (self.m_iMode == ZGGame.Mode_Influence)
 					{
-						hu.m_fVaryingWindAngleValue = UnityEngine.Random.value * 9999 * hu.m_fVaryingWindAngleSpeed;
-						hu.m_fWindAngle = Mathf.PerlinNoise(hu.m_fVaryingWindAngleValue, 0) * 360;
+						self.m_fVaryingWindAngleValue = UnityEngine.Random.value * 9999 * self.m_fVaryingWindAngleSpeed;
+						self.m_fWindAngle = Mathf.PerlinNoise(self.m_fVaryingWindAngleValue, 0) * 360;
 					}
 					else
 					{
-						hu.m_fWindAngle = UnityEngine.Random.value * 360;
+						self.m_fWindAngle = UnityEngine.Random.value * 360;
 					}
 					// The +90 offset matches the one used to place the enemy, so wind and spawn
 					// angles share the same convention.
-					hu.m_vWind = new Vector3(Mathf.Cos((hu.m_fWindAngle + 90) * Mathf.Deg2Rad) * hu.m_fWindStrength, 0, Mathf.Sin((hu.m_fWindAngle + 90) * Mathf.Deg2Rad) * hu.m_fWindStrength);
-					if (hu.m_iMode == ZGGame.Mode_Progression && !hu.m_PlayerInfo.m_bHasPreviousSpawnParams)
+					self.m_vWind = new Vector3(Mathf.Cos((self.m_fWindAngle + 90) * Mathf.Deg2Rad) * self.m_fWindStrength, 0, Mathf.Sin((self.m_fWindAngle + 90) * Mathf.Deg2Rad) * self.m_fWindStrength);
+					if (self.m_iMode == ZGGame.Mode_Progression && !self.m_PlayerInfo.m_bHasPreviousSpawnParams)
 					{
-						hu.m_PlayerInfo.m_bHasPreviousSpawnParams = true;
+						self.m_PlayerInfo.m_bHasPreviousSpawnParams = true;
 					}
-					hu.m_LastZombie = hu.m_Zombie;
-					hu.m_Zombie = hu.LoadZombie(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(hu.m_ZombiePrefabsHat.GetRandomValue()));
-					hu.m_Zombie.transform.position = new Vector3(Mathf.Cos((hu.m_fSpawnAngle + 90) * Mathf.Deg2Rad), 0, Mathf.Sin((hu.m_fSpawnAngle + 90) * Mathf.Deg2Rad)) * hu.m_fSpawnDistance;
-					hs = ZGGame.ZombiePosY;
-					ht = hu.m_Zombie.transform.position;
-					ht.y = hs;
-					hu.m_Zombie.transform.position = ht;
-					hu.m_Zombie.transform.LookAt(new Vector3(hu.m_Camera.transform.position.x, ZGGame.ZombiePosY, hu.m_Camera.transform.position.z));
-					iTween.ValueTo(hu.gameObject, iTween.Hash(new object[]
+					self.m_LastZombie = self.m_Zombie;
+					self.m_Zombie = self.LoadZombie(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(self.m_ZombiePrefabsHat.GetRandomValue()));
+					self.m_Zombie.transform.position = new Vector3(Mathf.Cos((self.m_fSpawnAngle + 90) * Mathf.Deg2Rad), 0, Mathf.Sin((self.m_fSpawnAngle + 90) * Mathf.Deg2Rad)) * self.m_fSpawnDistance;
+					vZombiePos = self.m_Zombie.transform.position;
+					vZombiePos.y = ZGGame.ZombiePosY;
+					self.m_Zombie.transform.position = vZombiePos;
+					self.m_Zombie.transform.LookAt(new Vector3(self.m_Camera.transform.position.x, ZGGame.ZombiePosY, self.m_Camera.transform.position.z));
+					iTween.ValueTo(self.gameObject, iTween.Hash(new object[]
 		{
 		"from",
-		hu.m_fBaseFOV,
+		self.m_fBaseFOV,
 		"to",
-		hu.m_fClosestZoomFOV,
+		self.m_fClosestZoomFOV,
 		"time",
 		1.5f,
 		"onupdate",
@@ -257,7 +246,7 @@ public partial class ZGGame : DTMonoBehaviour {
 		"easetype",
 		iTween.EaseType.easeInOutQuad
 		}));
-					hu.PlaySFXSound(hu.m_CamMoveSound);
+					self.PlaySFXSound(self.m_CamMoveSound);
 					// The camera turns only after the zoom-out has finished; each 1.5 second wait
 					// matches the duration of the tween before it.
 					return Yield(3, new WaitForSeconds(1.5f));
@@ -265,24 +254,24 @@ public partial class ZGGame : DTMonoBehaviour {
 				switch (_state)
 				{
 					case 3:
-						hn = hu.m_bFirstZombie || (UnityEngine.Random.value > 0.5f);
+						bRandomLeft = self.m_bFirstZombie || (UnityEngine.Random.value > 0.5f);
 						// The target yaw is the current yaw plus the shortest signed difference,
 						// so the player turns the short way round instead of spinning past 180
 						// degrees.
-						ho = hu.m_Camera.transform.rotation.eulerAngles.y + Mathf.DeltaAngle(hu.m_Camera.transform.rotation.eulerAngles.y, -hu.m_fSpawnAngle);
-						iTween.LookTo(hu.m_Camera.gameObject, iTween.Hash(new object[]
+						fAngle = self.m_Camera.transform.rotation.eulerAngles.y + Mathf.DeltaAngle(self.m_Camera.transform.rotation.eulerAngles.y, -self.m_fSpawnAngle);
+						iTween.LookTo(self.m_Camera.gameObject, iTween.Hash(new object[]
 		{
 		"looktarget",
-		hu.m_Zombie.transform.position + new Vector3(0, 2, 0),
+		self.m_Zombie.transform.position + new Vector3(0, 2, 0),
 		"time",
 		1.5f,
 		"easetype",
 		iTween.EaseType.easeInOutExpo
 		}));
-						iTween.RotateTo(hu.m_Player.gameObject, iTween.Hash(new object[]
+						iTween.RotateTo(self.m_Player.gameObject, iTween.Hash(new object[]
 		{
 		"y",
-		ho,
+		fAngle,
 		"time",
 		1.5f,
 		"easetype",
@@ -291,13 +280,13 @@ public partial class ZGGame : DTMonoBehaviour {
 						// The zoom FOV grows linearly with distance from closest to farthest; the
 						// divisor falls back to 1 when min and max distance are equal, which
 						// avoids a divide by zero.
-						hp = hu.m_fClosestZoomFOV + (hu.m_fSpawnDistance - hu.m_fMinSpawnDistance) / ((hu.m_fMaxSpawnDistance == hu.m_fMinSpawnDistance ? 1 : (hu.m_fMaxSpawnDistance - hu.m_fMinSpawnDistance))) * (hu.m_fFarthestZoomFOV - hu.m_fClosestZoomFOV);
-						iTween.ValueTo(hu.gameObject, iTween.Hash(new object[]
+						fTargetFOV = self.m_fClosestZoomFOV + (self.m_fSpawnDistance - self.m_fMinSpawnDistance) / ((self.m_fMaxSpawnDistance == self.m_fMinSpawnDistance ? 1 : (self.m_fMaxSpawnDistance - self.m_fMinSpawnDistance))) * (self.m_fFarthestZoomFOV - self.m_fClosestZoomFOV);
+						iTween.ValueTo(self.gameObject, iTween.Hash(new object[]
 		{
 		"from",
-		hu.m_fClosestZoomFOV,
+		self.m_fClosestZoomFOV,
 		"to",
-		hp,
+		fTargetFOV,
 		"time",
 		1.5f,
 		"onupdate",
@@ -305,70 +294,70 @@ public partial class ZGGame : DTMonoBehaviour {
 		"easetype",
 		iTween.EaseType.easeInOutExpo
 		}));
-						hu.PlaySFXSound(hu.m_CamMoveSound);
+						self.PlaySFXSound(self.m_CamMoveSound);
 						return Yield(4, new WaitForSeconds(1.5f));
 					case 4:
-						hu.DoCameraNoise(true);
-						if (hu.IsZombieMale(hu.m_Zombie))
+						self.DoCameraNoise(true);
+						if (self.IsZombieMale(self.m_Zombie))
 						{
-							hu.PlaySFXSound(hu.m_MaleZombieMoanSounds);
+							self.PlaySFXSound(self.m_MaleZombieMoanSounds);
 						}
 						else
 						{
-							hu.PlaySFXSound(hu.m_FemaleZombieMoanSounds);
+							self.PlaySFXSound(self.m_FemaleZombieMoanSounds);
 						}
 						return Yield(5, new WaitForSeconds(1));
 					case 5:
-						hu.DoCameraNoise(false);
-						hq = 1.5f;
-						hr = iTween.EaseType.easeInOutQuad;
+						self.DoCameraNoise(false);
+						fZoomOutTime = 1.5f;
+						easeType = iTween.EaseType.easeInOutQuad;
 						// Zooming back in, moving the camera and looking at the enemy all use the
 						// same time and easing so they end together.
-						iTween.ValueTo(hu.gameObject, iTween.Hash(new object[]
+						iTween.ValueTo(self.gameObject, iTween.Hash(new object[]
 		{
 		"from",
-		hp,
+		fTargetFOV,
 		"to",
 		45,
 		"time",
-		hq,
+		fZoomOutTime,
 		"onupdate",
 		"OnFOVUpdate",
 		"easetype",
-		hr
+		easeType
 		}));
-						iTween.MoveTo(hu.m_Camera.gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(self.m_Camera.gameObject, iTween.Hash(new object[]
 		{
 		"position",
-		hu.m_vCameraPos,
+		self.m_vCameraPos,
 		"time",
-		hq,
+		fZoomOutTime,
 		"easetype",
-		hr
+		easeType
 		}));
-						iTween.LookTo(hu.m_Camera.gameObject, iTween.Hash(new object[]
+						iTween.LookTo(self.m_Camera.gameObject, iTween.Hash(new object[]
 		{
 		"looktarget",
-		new Vector3(hu.m_Zombie.transform.position.x, hu.m_vCameraPos.y, hu.m_Zombie.transform.position.z),
+		new Vector3(self.m_Zombie.transform.position.x, self.m_vCameraPos.y, self.m_Zombie.transform.position.z),
 		"time",
-		hq,
+		fZoomOutTime,
 		"easetype",
-		hr
+		easeType
 		}));
-						hu.PlaySFXSound(hu.m_CamMoveSound);
-						hu.m_DistanceLabel.gameObject.SetActiveRecursively(true);
-						hu.m_DistanceText.gameObject.SetActiveRecursively(true);
-						hu.m_DistanceLabel.transform.position = hu.GetScreenPos(0, (int)((160 * hu.m_fScreenRatioV * hu.m_fInchRatio)), hu.m_DistanceLabel.transform.position.z, EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER, EZScreenPlacement.VERTICAL_ALIGN.SCREEN_CENTER);
-						hu.m_DistanceText.transform.position = hu.m_DistanceLabel.transform.position + new Vector3(0, hu.m_fDistanceValueOffsetY * hu.m_fInchRatio, 0);
-						hu.m_DistanceText.Text = "0";
-						iTween.ValueTo(hu.gameObject, iTween.Hash(new object[]
+						self.PlaySFXSound(self.m_CamMoveSound);
+						self.m_DistanceLabel.gameObject.SetActiveRecursively(true);
+						self.m_DistanceText.gameObject.SetActiveRecursively(true);
+						self.m_DistanceLabel.transform.position = self.GetScreenPos(0, (int)(160 * self.m_fScreenRatioV * self.m_fInchRatio), self.m_DistanceLabel.transform.position.z, EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER, EZScreenPlacement.VERTICAL_ALIGN.SCREEN_CENTER);
+						self.m_DistanceText.transform.position = self.m_DistanceLabel.transform.position + new Vector3(0, self.m_fDistanceValueOffsetY * self.m_fInchRatio, 0);
+						self.m_DistanceText.Text = "0";
+						iTween.ValueTo(self.gameObject, iTween.Hash(new object[]
 		{
 		"from",
 		0,
 		"to",
-		hu.m_fSpawnDistance,
+		self.m_fSpawnDistance,
 		"time",
-		hq,
+		fZoomOutTime,
 		"onupdate",
 		"OnDistanceUpdate",
 		"easetype",
@@ -376,28 +365,28 @@ public partial class ZGGame : DTMonoBehaviour {
 		}));
 						// The half second beyond the tween leaves the final distance on screen
 						// before the wind readout appears.
-						return Yield(6, new WaitForSeconds(hq + 0.5f));
+						return Yield(6, new WaitForSeconds(fZoomOutTime + 0.5f));
 					case 6:
-						hu.m_WindLabel.gameObject.SetActiveRecursively(true);
-						hu.m_WindIndicator.gameObject.SetActiveRecursively(hu.m_fWindStrength > 0);
-						hu.m_WindText.gameObject.SetActiveRecursively(true);
-						hu.m_WindLabel.transform.position = hu.m_DistanceLabel.transform.position + new Vector3(0, hu.m_fWindLabelOffsetY * hu.m_fInchRatio, 0);
-						hu.m_WindIndicator.transform.position = hu.m_DistanceLabel.transform.position + new Vector3(0, hu.m_fWindIndicatorOffsetY * hu.m_fInchRatio, 0);
-						hu.m_WindText.transform.position = hu.m_DistanceLabel.transform.position + new Vector3(0, hu.m_fWindValueOffsetY * hu.m_fInchRatio, 0);
-						hu.m_WindText.Text = hu.m_fWindStrength <= 0 ? "None" : "0km";
-						if (hu.m_fWindStrength > 0)
+						self.m_WindLabel.gameObject.SetActiveRecursively(true);
+						self.m_WindIndicator.gameObject.SetActiveRecursively(self.m_fWindStrength > 0);
+						self.m_WindText.gameObject.SetActiveRecursively(true);
+						self.m_WindLabel.transform.position = self.m_DistanceLabel.transform.position + new Vector3(0, self.m_fWindLabelOffsetY * self.m_fInchRatio, 0);
+						self.m_WindIndicator.transform.position = self.m_DistanceLabel.transform.position + new Vector3(0, self.m_fWindIndicatorOffsetY * self.m_fInchRatio, 0);
+						self.m_WindText.transform.position = self.m_DistanceLabel.transform.position + new Vector3(0, self.m_fWindValueOffsetY * self.m_fInchRatio, 0);
+						self.m_WindText.Text = self.m_fWindStrength <= 0 ? "None" : "0km";
+						if (self.m_fWindStrength > 0)
 						{
 							// In influence mode the wind varies over time, so the count-up and
 							// angle tweens are skipped and only the labels are shown.
-							if (hu.m_iMode != ZGGame.Mode_Influence)
+							if (self.m_iMode != ZGGame.Mode_Influence)
 							{
-								hu.PlaySFXSound(hu.m_WindIndicatorSound);
-								iTween.ValueTo(hu.gameObject, iTween.Hash(new object[]
+								self.PlaySFXSound(self.m_WindIndicatorSound);
+								iTween.ValueTo(self.gameObject, iTween.Hash(new object[]
 			{
 			"from",
 			0,
 			"to",
-			hu.m_fWindStrength,
+			self.m_fWindStrength,
 			"time",
 			1,
 			"onupdate",
@@ -405,12 +394,12 @@ public partial class ZGGame : DTMonoBehaviour {
 			"easetype",
 			iTween.EaseType.easeInOutQuad
 			}));
-								iTween.ValueTo(hu.gameObject, iTween.Hash(new object[]
+								iTween.ValueTo(self.gameObject, iTween.Hash(new object[]
 			{
 			"from",
-			hu.m_fLastWindAngle,
+			self.m_fLastWindAngle,
 			"to",
-			hu.m_fWindAngle,
+			self.m_fWindAngle,
 			"time",
 			1.5f,
 			"onupdate",
@@ -423,38 +412,38 @@ public partial class ZGGame : DTMonoBehaviour {
 							// which moves the readouts into their HUD corners.
 							return Yield(7, new WaitForSeconds(2));
 						}
-						hu.PlaySFXSound(hu.m_MessageBoxSound);
+						self.PlaySFXSound(self.m_MessageBoxSound);
 						return Yield(8, new WaitForSeconds(1));
 					case 7:
 					case 8:
-						iTween.MoveTo(hu.m_DistanceLabel.gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(self.m_DistanceLabel.gameObject, iTween.Hash(new object[]
 		{
 		"x",
-		hu.m_fDistancePosX,
+		self.m_fDistancePosX,
 		"y",
-		hu.m_fDistanceLabelPosY,
+		self.m_fDistanceLabelPosY,
 		"time",
 		0.25f,
 		"easetype",
 		iTween.EaseType.easeOutQuad
 		}));
-						iTween.MoveTo(hu.m_DistanceText.gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(self.m_DistanceText.gameObject, iTween.Hash(new object[]
 		{
 		"x",
-		hu.m_fDistancePosX,
+		self.m_fDistancePosX,
 		"y",
-		hu.m_fDistanceValuePosY,
+		self.m_fDistanceValuePosY,
 		"time",
 		0.25f,
 		"easetype",
 		iTween.EaseType.easeOutQuad
 		}));
-						iTween.MoveTo(hu.m_WindLabel.gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(self.m_WindLabel.gameObject, iTween.Hash(new object[]
 		{
 		"x",
-		hu.m_fWindPosX,
+		self.m_fWindPosX,
 		"y",
-		hu.m_fWindLabelPosY,
+		self.m_fWindLabelPosY,
 		"time",
 		0.25f,
 		"easetype",
@@ -462,26 +451,26 @@ public partial class ZGGame : DTMonoBehaviour {
 		}));
 						// The indicator is moved only when it was shown, that is, when wind
 						// strength is above zero.
-						if (hu.m_WindIndicator.gameObject.active)
+						if (self.m_WindIndicator.gameObject.active)
 						{
-							iTween.MoveTo(hu.m_WindIndicator.gameObject, iTween.Hash(new object[]
+							iTween.MoveTo(self.m_WindIndicator.gameObject, iTween.Hash(new object[]
 			{
 			"x",
-			hu.m_fWindPosX,
+			self.m_fWindPosX,
 			"y",
-			hu.m_fWindIndicatorPosY,
+			self.m_fWindIndicatorPosY,
 			"time",
 			0.25f,
 			"easetype",
 			iTween.EaseType.easeOutQuad
 			}));
 						}
-						iTween.MoveTo(hu.m_WindText.gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(self.m_WindText.gameObject, iTween.Hash(new object[]
 		{
 		"x",
-		hu.m_fWindPosX,
+		self.m_fWindPosX,
 		"y",
-		hu.m_fWindValuePosY,
+		self.m_fWindValuePosY,
 		"time",
 		0.25f,
 		"easetype",
@@ -490,46 +479,46 @@ public partial class ZGGame : DTMonoBehaviour {
 						return Yield(9, new WaitForSeconds(0.25f));
 					case 9:
 						// The previous enemy is unloaded only after the camera has left it.
-						hu.UnloadLastZombie();
-						hu.ShowHud(true);
-						hu.UpdateCountLabels();
-						if (hl)
+						self.UnloadLastZombie();
+						self.ShowHud(true);
+						self.UpdateCountLabels();
+						if (bShowGrenadeMessage)
 						{
-							hu.ShowMessageBox("Grenade Training!");
+							self.ShowMessageBox("Grenade Training!");
 						}
-						hu.m_Weapon.SetState(ZGWeapon.State_Draw);
+						self.m_Weapon.SetState(ZGWeapon.State_Draw);
 						// In body parts mode the targets are reset only for the first hit, and the
 						// flag is cleared so this runs once.
-						if (hu.m_bFirstBodyPartsHit && hu.m_iMode == ZGGame.Mode_BodyParts)
+						if (self.m_bFirstBodyPartsHit && self.m_iMode == ZGGame.Mode_BodyParts)
 						{
-							hu.m_Targets.Reset();
-							hu.GoToNextBodyPart();
-							hu.m_bFirstBodyPartsHit = false;
+							self.m_Targets.Reset();
+							self.GoToNextBodyPart();
+							self.m_bFirstBodyPartsHit = false;
 						}
-						hu.SetState(ZGGame.State_Aiming);
-						if (!hu.m_PlayerInfo.m_bSeenAimTutorial || !hu.m_PlayerInfo.m_bSeenNewAimTutorial)
+						self.SetState(ZGGame.State_Aiming);
+						if (!self.m_PlayerInfo.m_bSeenAimTutorial || !self.m_PlayerInfo.m_bSeenNewAimTutorial)
 						{
-							if (hu.m_bIsTouch)
+							if (self.m_bIsTouch)
 							{
-								hu.StartCoroutine_Auto(hu.ShowTutorial(0));
+								self.StartCoroutine_Auto(self.ShowTutorial(0));
 							}
 							else
 							{
-								hu.StartCoroutine_Auto(hu.ShowTutorial(0));
+								self.StartCoroutine_Auto(self.ShowTutorial(0));
 							}
 						}
 						// Per-enemy flags are cleared here, after aiming has started, so the next
 						// shot starts from a clean hit record.
-						hu.m_bFirstZombie = false;
-						hu.m_bZombieKilled = false;
-						hu.m_bFirstGameModeZombie = false;
-						hu.m_bHitLeftArm = false;
-						hu.m_bHitRightArm = false;
-						hu.m_bHitLeftLeg = false;
-						hu.m_bHitRightLeg = false;
-						hu.m_bHitTorso = false;
-						hu.m_bForceMissVoice = true;
-						hu.m_iMissedAShot = false;
+						self.m_bFirstZombie = false;
+						self.m_bZombieKilled = false;
+						self.m_bFirstGameModeZombie = false;
+						self.m_bHitLeftArm = false;
+						self.m_bHitRightArm = false;
+						self.m_bHitLeftLeg = false;
+						self.m_bHitRightLeg = false;
+						self.m_bHitTorso = false;
+						self.m_bForceMissVoice = true;
+						self.m_iMissedAShot = false;
 						YieldDefault(1);
 						break;
 				}
@@ -538,25 +527,25 @@ public partial class ZGGame : DTMonoBehaviour {
 		}
 	}
 	[Serializable()]
-	internal sealed class be : GenericGenerator<WaitForSeconds>
+	internal sealed class GoToInGameMenuGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal ZGGame self;
 
-		public be(ZGGame self_)
+		public GoToInGameMenuGenerator(ZGGame self_)
 		{
 			self = self_;
 		}
 
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.be.bf(self);
+			return new GoToInGameMenuEnumerator(self);
 		}
 		[Serializable()]
-		internal sealed class bf : GenericGeneratorEnumerator<WaitForSeconds>
+		internal sealed class GoToInGameMenuEnumerator : GenericGeneratorEnumerator<WaitForSeconds>
 		{
 			internal ZGGame self;
 
-			public bf(ZGGame self_)
+			public GoToInGameMenuEnumerator(ZGGame self_)
 			{
 				self = self_;
 			}
@@ -610,27 +599,27 @@ public partial class ZGGame : DTMonoBehaviour {
 		}
 	}
 	[Serializable()]
-	internal sealed class bi : GenericGenerator<object>
+	internal sealed class PostScoreGenerator : GenericGenerator<object>
 	{
 		internal ZGGame self;
 
-		public bi(ZGGame self_)
+		public PostScoreGenerator(ZGGame self_)
 		{
 			self = self_;
 		}
 
 		public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
 		{
-			return new ZGGame.bi.bj(self);
+			return new PostScoreEnumerator(self);
 		}
 		[Serializable()]
-		internal sealed class bj : GenericGeneratorEnumerator<object>
+		internal sealed class PostScoreEnumerator : GenericGeneratorEnumerator<object>
 		{
 			internal UITextField nameField;
 
 			internal ZGGame self;
 
-			public bj(ZGGame self_)
+			public PostScoreEnumerator(ZGGame self_)
 			{
 				self = self_;
 			}
@@ -696,31 +685,27 @@ public partial class ZGGame : DTMonoBehaviour {
 		}
 	}
 	[Serializable()]
-	internal sealed class bk : GenericGenerator<WaitForSeconds>
+	internal sealed class WatchEndingGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal ZGGame self;
 
-		public bk(ZGGame self_)
+		public WatchEndingGenerator(ZGGame self_)
 		{
 			self = self_;
 		}
 
 		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new ZGGame.bk.bl(self);
+			return new WatchEndingEnumerator(self);
 		}
 		[Serializable()]
-		internal sealed class bl : GenericGeneratorEnumerator<WaitForSeconds>
+		internal sealed class WatchEndingEnumerator : GenericGeneratorEnumerator<WaitForSeconds>
 		{
-			internal string levelName;
-
-			internal int alpha;
-
 			internal Color color;
 
 			internal ZGGame self;
 
-			public bl(ZGGame self_)
+			public WatchEndingEnumerator(ZGGame self_)
 			{
 				self = self_;
 			}
@@ -743,9 +728,8 @@ public partial class ZGGame : DTMonoBehaviour {
 						self.m_BlackScreen.SetActiveRecursively(true);
 						// The black screen starts fully transparent so the fade-in does not flash
 						// black at the start.
-						alpha = 0;
 						color = self.m_BlackScreen.renderer.material.color;
-						color.a = alpha;
+						color.a = 0;
 						self.m_BlackScreen.renderer.material.color = color;
 						iTween.FadeTo(self.m_BlackScreen, iTween.Hash(new object[]
 				{
@@ -763,8 +747,7 @@ public partial class ZGGame : DTMonoBehaviour {
 						self.m_LoadingLabel.SetActiveRecursively(true);
 						return Yield(3, new WaitForSeconds(0.2f));
 					case 3:
-						levelName = "Ending";
-						Application.LoadLevel(levelName);
+						Application.LoadLevel("Ending");
 						YieldDefault(1);
 						break;
 				}

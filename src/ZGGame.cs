@@ -1186,7 +1186,7 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual IEnumerator AfterShot()
 	{
-		return new ar(this).GetEnumerator();
+		return new AfterShotGenerator(this).GetEnumerator();
 	}
 
 	public virtual void OnMainMenuProgression() { OnMainMenuMode(Mode_Progression, Hint_Progression); }
@@ -1212,7 +1212,7 @@ public partial class ZGGame : DTMonoBehaviour
 
 	public virtual void OnMainMenuWatchEnding()
 	{
-		StartCoroutine(new bk(this).GetEnumerator());
+		StartCoroutine(new WatchEndingGenerator(this).GetEnumerator());
 	}
 
 	public virtual void OnProgression()
