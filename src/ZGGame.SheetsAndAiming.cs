@@ -215,8 +215,8 @@ public partial class ZGGame : DTMonoBehaviour
 	public  virtual  void ShowHint(int iHint)
 	{
 		m_iHint = iHint;
-		System.String szTitle = null;
-		System.String szHint = null;
+		string szTitle = null;
+		string szHint = null;
 		if (ZGGame.Hint_Progression == m_iHint)
 		{
 			szTitle = "How To Play";
@@ -371,7 +371,7 @@ public partial class ZGGame : DTMonoBehaviour
 	public  virtual  void ShowConfirmation(int iConfirmation)
 	{
 		m_iConfirmation = iConfirmation;
-		System.String szMessage = null;
+		string szMessage = null;
 		if (ZGGame.Confirmation_NewProgression == iConfirmation)
 		{
 			// The stored level can run past the last difficulty, so it is capped at
@@ -443,23 +443,23 @@ public partial class ZGGame : DTMonoBehaviour
 			m_vAimPos.x = Maths.DeltaInterpolateTo(m_vAimPos.x, m_vNewPos.x, UnityEngine.Time.deltaTime, 10);
 			m_vAimPos.y = Maths.DeltaInterpolateTo(m_vAimPos.y, m_vNewPos.y, UnityEngine.Time.deltaTime, 10);
 		}
-		System.Single fMaxAimingX = (float)0;
-		System.Single fMaxAimingY = (float)0;
+		float fMaxAimingX = 0;
+		float fMaxAimingY = 0;
 		if (m_bIsTouch)
 		{
-			fMaxAimingX = ((float)(m_fMaxTouchAimingX));
-			fMaxAimingY = ((float)(m_fMaxTouchAimingY));
+			fMaxAimingX = m_fMaxTouchAimingX;
+			fMaxAimingY = m_fMaxTouchAimingY;
 		}
 		else
 		{
-			fMaxAimingX = ((float)(m_fMaxAimingX));
-			fMaxAimingY = ((float)(m_fMaxAimingY));
+			fMaxAimingX = m_fMaxAimingX;
+			fMaxAimingY = m_fMaxAimingY;
 		}
 		// The aim offset is the drag distance from the press point divided by the maximum aiming
 		// distance, clamped to -1..1. For example, a drag of 150 with a maximum of 100 gives 1.5,
 		// which is clamped to 1. Touch input uses its own maximum distances.
-		m_fAimX = ((float)(UnityEngine.Mathf.Clamp(((float)((m_vAimPos.x-m_vPressPos.x)/fMaxAimingX)), ((float)(-1)), ((float)(1)))));
-		m_fAimY = ((float)(UnityEngine.Mathf.Clamp(((float)((m_vAimPos.y-m_vPressPos.y)/fMaxAimingY)), ((float)(-1)), ((float)(1)))));
+		m_fAimX = UnityEngine.Mathf.Clamp((m_vAimPos.x-m_vPressPos.x)/fMaxAimingX, -1, 1);
+		m_fAimY = UnityEngine.Mathf.Clamp((m_vAimPos.y-m_vPressPos.y)/fMaxAimingY, -1, 1);
 	}
 
 	public  virtual  void UpdateCrosshair()
@@ -468,28 +468,20 @@ public partial class ZGGame : DTMonoBehaviour
 		{
 			// On touch, the crosshair position comes from the normalized aim times the ruler range
 			// and the inch ratio, not from the finger's screen position.
-			float fAimX = ((float)(m_fAimX*m_fRulerBarHRange*m_fInchRatio));
-			UnityEngine.Vector3 v = ((UnityEngine.Vector3)(m_Crosshair.transform.position));
-			v.x = fAimX;
+			UnityEngine.Vector3 v = m_Crosshair.transform.position;
+			v.x = m_fAimX*m_fRulerBarHRange*m_fInchRatio;
+			v.y = m_fAimY*m_fRulerBarYRange*m_fInchRatio;
 			m_Crosshair.transform.position = v;
-			float fAimY = ((float)(m_fAimY*m_fRulerBarYRange*m_fInchRatio));
-			UnityEngine.Vector3 v2 = ((UnityEngine.Vector3)(m_Crosshair.transform.position));
-			v2.y = fAimY;
-			m_Crosshair.transform.position = v2;
 		}
 		else
 		{
 			// With a mouse, the crosshair follows the smoothed pointer position, converted to
 			// world space on the 2D camera's near plane.
-			UnityEngine.Vector3 vNew = m_Camera2D.ScreenToWorldPoint(new UnityEngine.Vector3(((float)(m_vAimPos.x)), ((float)(m_vAimPos.y)), ((float)(m_Camera2D.nearClipPlane))));
-			System.Single fAimX2 = ((float)(vNew.x));
-			UnityEngine.Vector3 v3 = ((UnityEngine.Vector3)(m_Crosshair.transform.position));
-			v3.x = fAimX2;
-			m_Crosshair.transform.position = v3;
-			System.Single fAimY2 = ((float)(vNew.y));
-			UnityEngine.Vector3 v4 = ((UnityEngine.Vector3)(m_Crosshair.transform.position));
-			v4.y = fAimY2;
-			m_Crosshair.transform.position = v4;
+			UnityEngine.Vector3 vNew = m_Camera2D.ScreenToWorldPoint(new UnityEngine.Vector3(m_vAimPos.x, m_vAimPos.y, m_Camera2D.nearClipPlane));
+			UnityEngine.Vector3 v = m_Crosshair.transform.position;
+			v.x = vNew.x;
+			v.y = vNew.y;
+			m_Crosshair.transform.position = v;
 		}
 	}
 
@@ -497,7 +489,7 @@ public partial class ZGGame : DTMonoBehaviour
 	{
 		// The stored progression level is 0-based, so one is added before comparing against the
 		// unlock thresholds.
-		System.Single fLevel = ((float)(m_PlayerInfo.m_iProgressionLevel+1));
+		float fLevel = m_PlayerInfo.m_iProgressionLevel+1;
 		// Each mode unlocks at a 1-based difficulty, the stored progression level plus one:
 		// limited ammo 10, body parts 25, hardcore 50, influence 75, headshots 100, grenade 40.
 		// For example, a stored level of 9 gives 10, which unlocks limited ammo only. Any other
@@ -511,13 +503,13 @@ public partial class ZGGame : DTMonoBehaviour
 	/// </summary>
 	public  virtual  UnityEngine.Vector3 GetScreenPos(int x, int y, float z, EZScreenPlacement.HORIZONTAL_ALIGN h, EZScreenPlacement.VERTICAL_ALIGN v)
 	{
-		m_ScreenPlacement.relativeTo.horizontal = ((EZScreenPlacement.HORIZONTAL_ALIGN)(h));
-		m_ScreenPlacement.relativeTo.vertical = ((EZScreenPlacement.VERTICAL_ALIGN)(v));
+		m_ScreenPlacement.relativeTo.horizontal = h;
+		m_ScreenPlacement.relativeTo.vertical = v;
 		// The screen position is converted with depth 0, and the requested depth is applied after
 		// the conversion.
-		UnityEngine.Vector3 v2 = ((UnityEngine.Vector3)(m_ScreenPlacement.ScreenPosToWorldPos(new UnityEngine.Vector3(((float)(x)), ((float)(y)), ((float)(0))))));
-		v2.z = ((float)(z));
-		return v2;
+		UnityEngine.Vector3 vPos = m_ScreenPlacement.ScreenPosToWorldPos(new UnityEngine.Vector3(x, y, 0));
+		vPos.z = z;
+		return vPos;
 	}
 
 	public  virtual  System.Collections.IEnumerator ShowTutorial(int iTutorial)
@@ -526,14 +518,14 @@ public partial class ZGGame : DTMonoBehaviour
 		// is gone before the frame is changed and a new pulse starts.
 		if (m_iTutorial != -1)
 		{
-			iTween.Stop(((UnityEngine.GameObject)(((UnityEngine.Component)m_TutorialLabel).gameObject)));
+			iTween.Stop(m_TutorialLabel.gameObject);
 			yield return new UnityEngine.WaitForSeconds(0.1f);
 		}
 		m_iTutorial = iTutorial;
-		((UnityEngine.Component)m_TutorialLabel).gameObject.SetActiveRecursively(iTutorial != -1);
+		m_TutorialLabel.gameObject.SetActiveRecursively(iTutorial != -1);
 		if (iTutorial != -1)
 		{
-			((DTMonoBehaviour)this).SetSpriteFrame(((UnityEngine.GameObject)(((UnityEngine.Component)m_TutorialLabel).gameObject)), m_iTutorial);
+			SetSpriteFrame(m_TutorialLabel.gameObject, m_iTutorial);
 		}
 		DoTutorialScalePulse();
 	}
@@ -545,15 +537,11 @@ public partial class ZGGame : DTMonoBehaviour
 	/// </summary>
 	public  virtual  void DoTutorialScalePulse()
 	{
-		float fScale = ((float)(0.4f));
-		UnityEngine.Vector3 v3 = ((UnityEngine.Vector3)(((UnityEngine.Component)m_TutorialLabel).transform.localScale));
-		v3.x = ((float)(fScale));
-		((UnityEngine.Component)m_TutorialLabel).transform.localScale = v3;
-		System.Single fScale2 = ((float)(0.4f));
-		UnityEngine.Vector3 v4 = ((UnityEngine.Vector3)(((UnityEngine.Component)m_TutorialLabel).transform.localScale));
-		v4.y = ((float)(fScale2));
-		((UnityEngine.Component)m_TutorialLabel).transform.localScale = v4;
-		iTween.ScaleFrom(((UnityEngine.Component)m_TutorialLabel).gameObject, iTween.Hash(new System.Object[]{"x", 0.425f, "y", 0.425f, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoTutorialScalePulse"}));
+		UnityEngine.Vector3 vScale = m_TutorialLabel.localScale;
+		vScale.x = 0.4f;
+		vScale.y = 0.4f;
+		m_TutorialLabel.localScale = vScale;
+		iTween.ScaleFrom(m_TutorialLabel.gameObject, iTween.Hash(new System.Object[]{"x", 0.425f, "y", 0.425f, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoTutorialScalePulse"}));
 	}
 
 	/// <summary>
@@ -564,18 +552,15 @@ public partial class ZGGame : DTMonoBehaviour
 	{
 		UnityEngine.Vector3 vScale = m_InfluenceIndicator.localScale;
 		vScale.z = 1;
+		vScale.x = 2;
 		m_InfluenceIndicator.localScale = vScale;
-		UnityEngine.Vector3 vScale2 = m_InfluenceIndicator.localScale;
-		vScale2.x = 2;
-		m_InfluenceIndicator.localScale = vScale2;
-		System.Single fAlpha = !m_bInfluenceIndicatorVisible ? 0 : 0.2f;
-		UnityEngine.Color c = ((UnityEngine.Color)(((UnityEngine.Component)m_InfluenceIndicator).renderer.material.color));
-		c.a = ((float)(fAlpha));
-		((UnityEngine.Component)m_InfluenceIndicator).renderer.material.color = c;
-		iTween.FadeFrom(((UnityEngine.Component)m_InfluenceIndicator).gameObject, iTween.Hash(new System.Object[]{"alpha", !m_bInfluenceIndicatorVisible ? 0 : 0.5f, "time", 0.1f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoInfluenceIndicatorPulse"}));
+		UnityEngine.Color c = m_InfluenceIndicator.renderer.material.color;
+		c.a = !m_bInfluenceIndicatorVisible ? 0 : 0.2f;
+		m_InfluenceIndicator.renderer.material.color = c;
+		iTween.FadeFrom(m_InfluenceIndicator.gameObject, iTween.Hash(new System.Object[]{"alpha", !m_bInfluenceIndicatorVisible ? 0 : 0.5f, "time", 0.1f, "easetype", iTween.EaseType.easeOutQuad, "oncompletetarget", gameObject, "oncomplete", "DoInfluenceIndicatorPulse"}));
 	}
 
-	public  virtual  void AddDebug(System.String szDebug)
+	public  virtual  void AddDebug(string szDebug)
 	{
 		m_Debug.Text = m_Debug.Text + (szDebug + "\n");
 	}
@@ -604,7 +589,7 @@ public partial class ZGGame : DTMonoBehaviour
 		PlaySFXSound(m_MessageBoxSound);
 		SetState(ZGGame.State_SwitchWeapon);
 		m_Weapon.SetState(ZGWeapon.State_Holstered);
-		yield return new UnityEngine.WaitForSeconds(((float)(1)));
+		yield return new UnityEngine.WaitForSeconds(1);
 		ZGWeapon nextWeapon;
 		if (m_Weapon == m_Rifle)
 		{
