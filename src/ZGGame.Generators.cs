@@ -518,7 +518,7 @@ public partial class ZGGame : DTMonoBehaviour {
 						self.m_bHitRightLeg = false;
 						self.m_bHitTorso = false;
 						self.m_bForceMissVoice = true;
-						self.m_iMissedAShot = false;
+						self.m_bMissedAShot = false;
 						YieldDefault(1);
 						break;
 				}

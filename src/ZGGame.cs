@@ -214,7 +214,7 @@ public partial class ZGGame : DTMonoBehaviour
 	public bool m_bForceMissVoice;
 	public bool m_bZombieHit;
 	public bool m_bZombieKilled;
-	public bool m_iMissedAShot;
+	public bool m_bMissedAShot;
 	public bool m_bHitLeftArm;
 	public bool m_bHitRightArm;
 	public bool m_bHitLeftLeg;
@@ -587,7 +587,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_bHitTorso = false;
 		
 		m_bForceMissVoice = true;
-		m_iMissedAShot = false;
+		m_bMissedAShot = false;
 	}
 	/// <summary>
 	/// Callback for iTween ValueTo; the background camera is kept at the same FOV as the main one.
@@ -687,7 +687,7 @@ public partial class ZGGame : DTMonoBehaviour
 		m_Sheet.SetActiveRecursively(true);
 
 		// The sheet starts below the screen at y = -20 and slides up to 0.
-		int fSheetHeight = -20;
+		float fSheetHeight = -20;
 		Vector3 vSheetPos = m_Sheet.transform.position;
 		vSheetPos.y = fSheetHeight;
 		m_Sheet.transform.position = vSheetPos;
@@ -1124,7 +1124,7 @@ public partial class ZGGame : DTMonoBehaviour
 			OnZombieKilled();
 		else if (m_bZombieHit == false)
 		{
-			m_iMissedAShot = true;
+			m_bMissedAShot = true;
 			m_iBodyPartsInARow = 0;
 			// The other modes count down their misses allowed; Eagle Eye allows none.
 			if (m_iMode != Mode_Progression && m_iMode != Mode_LimitedAmmo && m_iMode != Mode_Grenade)
@@ -1159,9 +1159,9 @@ public partial class ZGGame : DTMonoBehaviour
 			m_PlayerInfo.m_bHasPreviousSpawnParams = false;
 		}
 		else if (m_iMode == Mode_LimitedAmmo)
-			m_iAmmo += m_iMissedAShot == false ? BulletsPerKillPlus : BulletsPerKill;
+			m_iAmmo += m_bMissedAShot == false ? BulletsPerKillPlus : BulletsPerKill;
 		else if (m_iMode == Mode_Grenade)
-			m_iAmmo += m_iMissedAShot == false ? GrenadesPerKillPlus : GrenadesPerKill;
+			m_iAmmo += m_bMissedAShot == false ? GrenadesPerKillPlus : GrenadesPerKill;
 		else if (m_iMode == Mode_Influence)
 			m_iInfluenceLevel++;
 	}

@@ -85,7 +85,7 @@ public class ShotTests
 		game.m_vWind = Quaternion.AngleAxis(90, Vector3.up) * (game.m_Zombie.transform.position - game.m_Camera.transform.position).normalized * game.m_fWindStrength;
 		Play.Shoot(game, Play.AimFor(game, "Head", false));
 		Assert.Equal(0, game.m_iZombies);
-		Assert.True(game.m_iMissedAShot);
+		Assert.True(game.m_bMissedAShot);
 		Engine.Run(1);
 		Assert.Equal(ZGGame.State_Aiming, game.m_iState);
 		Play.Shoot(game, Play.AimFor(game, "Head"));
@@ -187,6 +187,6 @@ public class ShotTests
 		Play.Shoot(game, game.m_Zombie.transform.position + game.m_Camera.transform.rotation * new Vector3(8, 6, 0));
 		Engine.Run(1);
 		Assert.Equal(1, game.m_iZombies);
-		Assert.True(game.m_iMissedAShot);
+		Assert.True(game.m_bMissedAShot);
 	}
 }
