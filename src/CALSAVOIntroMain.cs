@@ -39,8 +39,7 @@ public class CALSAVOIntroMain : DTFlashAnimator2
 
     public override void OnEvent(DTEvent e)
     {
-        var name = e.GetName();
-        if (name == DTFlashAnimator.Event_AnimEnded)
+        if (e.GetName() == DTFlashAnimator.Event_AnimEnded)
             Application.LoadLevel("AlvoTorIntro");
     }
 

@@ -79,7 +79,7 @@ public class DTFlashAnimation : ScriptableObject
 	                {
 	                    keyFrame.m_Events = new Array();
 	                    while (index < length)
-	                        keyFrame.m_Events.Add(data[index++] as string);
+	                        keyFrame.m_Events.Add(data[index++]);
 	                }
 					
 				}

@@ -44,9 +44,7 @@ public class Disclaimer : DTMonoBehaviour
 			// load.
 			yield return new WaitForSeconds(0.2f);
 			
-			var szIntro = "Intro";
-			
-			Application.LoadLevel ( szIntro );
+			Application.LoadLevel ( "Intro" );
 	}
 	
 	public virtual void Update()
@@ -82,9 +80,7 @@ public class Disclaimer : DTMonoBehaviour
 			m_SkipIntroButton.SetActiveRecursively( false );
 			yield return new WaitForSeconds(0.2f);
 		
-			var szIntro = "Intro";
-		
-			Application.LoadLevel ( szIntro );
+			Application.LoadLevel ( "Intro" );
 	}
 
 	/// <summary>
